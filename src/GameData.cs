@@ -10,6 +10,10 @@ namespace SydaTia.Game
 	/// </summary>
 	public class GameData : IDataClass 
 	{
+		public enum SpeedState { DEFAULT = 1, DOUBLE = 2 }
+
+		public static GameData data { get { return DataClassHandler<GameData>.data; } }
+
 		private BigInteger m_CoinCount = null;
         private BigInteger m_GoldCount = null;
 		private BigInteger m_GemCount = null;

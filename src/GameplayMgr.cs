@@ -1,6 +1,5 @@
 using Qarth;
 using System;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

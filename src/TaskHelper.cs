@@ -27,7 +27,7 @@ namespace SydaTia.Game
 		/// The comparisons are strict, so an exact power drops one scale. For example, 1000 stays
 		/// "1000", and 1000000 gives "1000.00K" in the short form.
 		/// </summary>
-		public static string BigToShortString(BigInteger num, ShortType showtype, string seq)
+		public static string BigToShortString(BigInteger num, ShortType showtype, string seq = "")
 		{
 			if (num > m_Nonillion) {
 				if (showtype == ShortType.ShortLine) {

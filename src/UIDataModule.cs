@@ -83,6 +83,8 @@ namespace SydaTia.Game
             // New panels go inside this generated block, before its end marker. They fall under
             // SetABMode(false) unless they are moved above it.
             Qarth.UIDataTable.AddPanelData<UIID>(UIID.ExchangePanel, null, "GamePanel/ExchangePanel", true, 1);
+            Qarth.UIDataTable.AddPanelData<UIID>(UIID.SettingPanel, null, "GamePanel/SettingPanel", true, 1);
+            Qarth.UIDataTable.AddPanelData<UIID>(UIID.SignPanel, null, "GamePanel/SignPanel", true, 1);
             // 自动生成的代码 结束
         }
     }

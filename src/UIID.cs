@@ -1,0 +1,33 @@
+namespace SydaTia.Game
+{
+	public enum UIID
+	{
+		LogoPanel,
+		UIClipPanel,
+		GuideSpineHandPanel,
+		GuideWordsPanel,
+		TempGuidePanel,
+		WorldUIPanel,
+		AdConfirmPanel,
+		LoadingPanel,
+		OfflinePanel,
+		RatePanel,
+		SpinPanel,
+		RankPanel,
+		GamingPanel,
+		TopPanel,
+		AchievementPanel,
+		ShopPanel,
+		IAPPanel,
+		PlayerInfoPanel,
+		RandomUpPanel,
+		PlayerUpLvPanel,
+		FirstMergePanel,
+		SpeedPanel,
+		SpeedTipPanel,
+		BounsPanel,
+		ExchangePanel,
+		SettingPanel,
+		SignPanel,
+	}
+}

@@ -1,0 +1,125 @@
+// Stand-in for the Qarth framework: save data (dirty tracking, DataClassHandler saving T as JSON in persistentDataPath).
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
+using UnityEngine;
+
+namespace Qarth
+{
+	public class DataDirtyRecorder
+	{
+		internal bool isDirty;
+	}
+
+	public class DataDirtyHandler
+	{
+		private bool m_IsDirty;
+		private DataDirtyRecorder m_Recorder;
+
+		// Set by any handler's SetDataDirty (sub-objects of the save may have no recorder); cleared on save.
+		internal static bool s_AnyDirty;
+
+		internal bool isDirty { get { return s_AnyDirty || m_IsDirty || (m_Recorder != null && m_Recorder.isDirty); } }
+
+		public void SetDirtyRecorder(DataDirtyRecorder recorder) { m_Recorder = recorder; }
+
+		public void SetDataDirty()
+		{
+			m_IsDirty = true;
+			s_AnyDirty = true;
+			if (m_Recorder != null)
+				m_Recorder.isDirty = true;
+		}
+
+		public void ResetDataDirty()
+		{
+			m_IsDirty = false;
+			if (m_Recorder != null)
+				m_Recorder.isDirty = false;
+		}
+	}
+
+	public class IDataClass : DataDirtyHandler
+	{
+		public virtual void InitWithEmptyData() { }
+		public virtual void OnDataLoadFinish() { }
+	}
+
+	public class DataClassHandler<T> where T : IDataClass, new()
+	{
+		protected static T m_Data;
+		private static int s_AutoSaveTimer = -1;
+		private static Timer s_AutoSaveOwner;
+
+		public static T data { get { return m_Data; } }
+
+		private static string filePath { get { return Path.Combine(Application.persistentDataPath, typeof(T).Name + ".json"); } }
+
+		// Public fields only (no properties).
+		private static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions
+		{
+			IncludeFields = true,
+			WriteIndented = true,
+			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { FieldsOnly } },
+		};
+
+		private static void FieldsOnly(JsonTypeInfo info)
+		{
+			if (info.Kind != JsonTypeInfoKind.Object)
+				return;
+			for (int i = info.Properties.Count - 1; i >= 0; --i)
+			{
+				if (!(info.Properties[i].AttributeProvider is FieldInfo))
+					info.Properties.RemoveAt(i);
+			}
+		}
+
+		public static void Load()
+		{
+			m_Data = default(T);
+			string path = filePath;
+			if (File.Exists(path))
+			{
+				try
+				{
+					m_Data = JsonSerializer.Deserialize<T>(File.ReadAllText(path), s_Options);
+				}
+				catch (Exception e)
+				{
+					Log.e("Load " + path + " failed: " + e.Message);
+				}
+			}
+			if (m_Data == null)
+			{
+				m_Data = new T();
+				m_Data.InitWithEmptyData();
+				m_Data.SetDataDirty();
+			}
+			m_Data.OnDataLoadFinish();
+		}
+
+		public static void Save(bool force = false)
+		{
+			if (m_Data == null)
+				return;
+			File.WriteAllText(filePath, JsonSerializer.Serialize(m_Data, s_Options));
+			m_Data.ResetDataDirty();
+			DataDirtyHandler.s_AnyDirty = false;
+		}
+
+		// Checks once a second (real time) and saves when the data or its recorder is dirty.
+		public static void EnableAutoSave()
+		{
+			if (s_AutoSaveOwner != null && s_AutoSaveOwner == Timer.S)
+				return;
+			s_AutoSaveOwner = Timer.S;
+			s_AutoSaveTimer = Timer.S.Post2Really(i =>
+			{
+				if (m_Data != null && m_Data.isDirty)
+					Save(false);
+			}, 1, -1);
+		}
+	}
+}
