@@ -182,7 +182,7 @@ namespace Qarth
 			foreach (var row in s_Table.Rows())
 			{
 				if (SimpleTable.Get(row, "id") == key)
-					return SimpleTable.Get(row, "content").Replace("\\n", "\n");
+					return SimpleTable.Get(row, "content");
 			}
 			return key;
 		}
