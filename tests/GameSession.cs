@@ -28,9 +28,7 @@ namespace SydaTia.Game.Tests
 				prepare(dataDir);
 			}
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-			m_Context = new AssemblyLoadContext("game", true);
-			m_Context.Resolving += (ctx, name) => Array.IndexOf(OWN, name.Name) < 0 ? null
-				: ctx.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+			m_Context = new GameContext();
 			var host = m_Context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "Host.dll")).GetType("SydaTia.Game.Host.GameHost");
 			m_Execute = host.GetMethod("Execute");
 			host.GetMethod("Boot").Invoke(null, null);
@@ -68,6 +66,22 @@ namespace SydaTia.Game.Tests
 			throw new ArgumentException(typeName);
 		}
 
+		/// <summary>The loaded save data (GameData.data).</summary>
+		public object Data
+		{
+			get { return Static("SydaTia.Game.GameData", "data"); }
+		}
+
+		public string Coins()
+		{
+			return Call(Data, "GetCoins").ToString();
+		}
+
+		public static object Call(object target, string method, params object[] args)
+		{
+			return target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+		}
+
 		public static object Member(object target, string member)
 		{
 			var flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
@@ -79,6 +93,16 @@ namespace SydaTia.Game.Tests
 				if (field != null) return field.GetValue(target);
 			}
 			throw new ArgumentException(member);
+		}
+
+		private sealed class GameContext : AssemblyLoadContext
+		{
+			public GameContext() : base("game", true) { }
+
+			protected override Assembly Load(AssemblyName name)
+			{
+				return Array.IndexOf(OWN, name.Name) < 0 ? null : LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+			}
 		}
 
 		public void Dispose()
