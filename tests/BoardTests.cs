@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 using Xunit;
 
 namespace SydaTia.Game.Tests
@@ -104,7 +104,7 @@ namespace SydaTia.Game.Tests
 				Assert.Contains("Gameplay/StageIcons/Label: 1/2", screen);
 				Assert.Contains(BOARD + "Slot0/m_BtnBack: back", screen);
 				Assert.Contains(Icon(0, 1), screen);
-				Assert.Equal(1, game.Run("wait 0").Length == 0 ? FishCount(game) : -1);
+				Assert.Equal(1, FishCount(game));
 				screen = game.Run(Drag(1, "GamingPanel/StageRoot"), "wait 1", Drag(2, "GamingPanel/StageRoot"), "wait 1", "show");
 				Assert.Contains("Gameplay/StageIcons/Label: 2/2", screen);
 				Assert.DoesNotContain(BOARD + "Slot2/m_BtnBack", screen);
@@ -120,7 +120,7 @@ namespace SydaTia.Game.Tests
 
 		private static int FishCount(GameSession game)
 		{
-			return ((IList<object>)new List<object>((IEnumerable<object>)GameSession.Member(game.Static("SydaTia.Game.FishMgr", "S"), "m_Fishs"))).Count;
+			return ((ICollection)GameSession.Member(game.Static("SydaTia.Game.FishMgr", "S"), "m_Fishs")).Count;
 		}
 
 		[Fact]
