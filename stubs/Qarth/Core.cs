@@ -17,26 +17,9 @@ namespace Qarth
 			get
 			{
 				if (s_Instance == null)
-				{
 					s_Instance = new T();
-					QarthReset.s_Resetters.Add(() => s_Instance = null);
-				}
 				return s_Instance;
 			}
-		}
-	}
-
-	// Engine-side hook: forgets every TSingleton instance (tests boot the game several times in one process).
-	public static class QarthReset
-	{
-		internal static List<Action> s_Resetters = new List<Action>();
-
-		public static void Reset()
-		{
-			var list = new List<Action>(s_Resetters);
-			s_Resetters.Clear();
-			foreach (var a in list)
-				a();
 		}
 	}
 

@@ -222,18 +222,6 @@ namespace UnityEngine
 		public static void SendApplicationPause(bool paused) { foreach (var c in s_Live.ToArray()) if (!c.m_Destroyed && c.m_GameObject.activeInHierarchy) Call(c, HooksOf(c.GetType()).Pause, paused); }
 		public static void SendApplicationFocus(bool focus) { foreach (var c in s_Live.ToArray()) if (!c.m_Destroyed && c.m_GameObject.activeInHierarchy) Call(c, HooksOf(c.GetType()).Focus, focus); }
 
-		public static void Reset()
-		{
-			foreach (var go in s_Roots.ToArray()) DestroyNow(go);
-			s_Roots.Clear(); s_Live.Clear(); s_Coroutines.Clear(); s_DestroyQueue.Clear();
-			Prefabs.Reset();
-			Camera.s_Cameras.Clear();
-			EventSystems.EventSystem.current = null;
-			EventSystems.PointerInput.Reset();
-			PlayerPrefs.s_Data = null;
-			Time.Reset();
-		}
-
 		// ---- scene helpers ----
 		internal static List<GameObject> SceneObjects(bool activeOnly)
 		{
@@ -293,7 +281,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static int frameCount { get { return s_FrameCount; } }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		internal static void Reset() { s_FrameCount = 0; deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1f; }
 	}
 
 	public static class Screen

@@ -42,7 +42,6 @@ namespace UnityEngine
 		static int s_AsmCount;
 		static Dictionary<Type, List<FieldInfo>> s_RefFields = new Dictionary<Type, List<FieldInfo>>();
 
-		internal static void Reset() { s_Cache.Clear(); s_Deferred.Clear(); s_Layout = null; }
 
 		// ---- types ----
 		// Assemblies load lazily: pull in everything the loaded ones reference (the game's scripts included) before scanning.

@@ -210,7 +210,6 @@ namespace UnityEngine.EventSystems
 		static bool s_Forced;
 		static Vector2 s_PressPos;
 
-		internal static void Reset() { s_Target = s_Press = null; s_Forced = false; }
 
 		static GameObject Top(Vector2 pos)
 		{
@@ -269,7 +268,7 @@ namespace UnityEngine.EventSystems
 			var data = new PointerEventData(EventSystem.current) { position = screenPos, pressPosition = s_PressPos, pointerPress = s_Press };
 			var press = s_Press;
 			bool click = s_Forced || (press != null && HandlerUp<IPointerClickHandler>(Top(screenPos)) == press);
-			Reset();
+			s_Target = s_Press = null; s_Forced = false;
 			if (press == null) return;
 			Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
 			if (click && press.activeInHierarchy) Send<IPointerClickHandler>(press, h => h.OnPointerClick(data));
