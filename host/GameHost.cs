@@ -101,7 +101,16 @@ namespace SydaTia.Game.Host
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
-				var output = Execute(line);
+				string output;
+				try
+				{
+					output = Execute(line);
+				}
+				catch (Exception e)
+				{
+					// As the engine does: the exception is logged and the game goes on.
+					output = "Error: " + e + "\n";
+				}
 				if (output == null)
 				{
 					break;

@@ -134,9 +134,8 @@ namespace SydaTia.Game
 		{
             TMonoSingleton<AudioMgr>.S.PlaySound("ButtonPress", false);
             // Uses the same 10000 rate as the cost, so the count never costs more coins than the
-            // player holds. For example, 123456 coins gives 12 here. A quotient above int range
-            // makes int.Parse throw.
-            m_ExchangeNum = int.Parse((GameData.data.GetCoins() /EXCHANGERATE).ToString());
+            // player holds. For example, 123456 coins gives 12 here.
+            m_ExchangeNum = long.Parse((GameData.data.GetCoins() /EXCHANGERATE).ToString());
 			InitBigInterCost();
 		}
 		void OnClickMin()

@@ -171,7 +171,7 @@ namespace SydaTia.Game
 					// the next coin price.
 					TMonoSingleton<GamingMergeBtnController>.S.AddItemToFreeBtn(m_Index);
 					DataClassHandler<GameData>.data.fishData.AddBuy(m_Index);
-					UpdatePrice();
+					UpdateUI();
 				}
 			} 
 			else if (m_ShowState == ShopState.Diamond)

@@ -81,7 +81,7 @@ namespace SydaTia.Game
 			// Expects the tab index as the first argument; a missing or out-of-range value throws.
 			int index = (int)args[0];
 
-			m_Toggles[index].Select();
+			m_Toggles[index].isOn = true;
 		}
 
 		protected override void OnClose()
