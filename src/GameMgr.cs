@@ -35,6 +35,8 @@ namespace SydaTia.Game
 		{
 			Log.i("GameMgr: start process finished, init gameplay.");
 			GameplayMgr.S.InitGameplay();
+			// The saved water quality is put back on the renderers (SettingPanel shows the same key).
+			EffectControl.S.SetQuality(PlayerPrefs.GetInt(Define.QUALITY_SAVEKEY, 1) == 1);
 		}
 	}
 }
