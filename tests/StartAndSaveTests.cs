@@ -28,6 +28,7 @@ namespace SydaTia.Game.Tests
 				}
 				Assert.Contains("GamingPanel/Board/Slot4/m_LockedRoot/m_BtnUnlock: lock", screen);
 				Assert.DoesNotContain("Slot5", screen);
+				Assert.DoesNotContain("m_BtnBack", screen);
 				Assert.Contains("== GuideWordsPanel", screen);
 			}
 		}
