@@ -1,6 +1,7 @@
+using Qarth;
 using UnityEngine;
 
-namespace Qarth
+namespace SydaTia.Game
 {
 	/// <summary>
 	/// Holds the CustomColorConfig palette (archive, effect and UI colours), loaded by name at Init.
