@@ -23,15 +23,11 @@ namespace DG.Tweening
 			return Tweener.Make(t, duration, () => from = t.position.y, p => { Vector3 v = t.position; v.y = L(from, endValue, p); t.position = v; });
 		}
 
+		// snapping: the game always passes false.
 		public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
 		{
 			Vector3 from = Vector3.zero;
-			return Tweener.Make(t, duration, () => from = t.localPosition, p =>
-			{
-				Vector3 v = L(from, endValue, p);
-				if (snapping) v = new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
-				t.localPosition = v;
-			});
+			return Tweener.Make(t, duration, () => from = t.localPosition, p => t.localPosition = L(from, endValue, p));
 		}
 
 		public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration)

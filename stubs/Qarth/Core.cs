@@ -25,13 +25,12 @@ namespace Qarth
 
 	public class MonoSingleton
 	{
-		public static bool isApplicationQuit { get; internal set; }
+		public static bool isApplicationQuit { get { return false; } }
 	}
 
 	public class TMonoSingleton<T> : MonoBehaviour where T : TMonoSingleton<T>
 	{
 		private static T s_Instance;
-		private bool m_SingletonInited;
 
 		public static T S
 		{
@@ -39,15 +38,10 @@ namespace Qarth
 			{
 				if (s_Instance == null)
 				{
-					T inst = UnityEngine.Object.FindObjectOfType<T>();
-					if (inst == null)
-						inst = new GameObject(typeof(T).Name).AddComponent<T>();
-					s_Instance = inst;
-					if (!inst.m_SingletonInited)
-					{
-						inst.m_SingletonInited = true;
-						inst.OnSingletonInit();
-					}
+					s_Instance = UnityEngine.Object.FindObjectOfType<T>();
+					if (s_Instance == null)
+						s_Instance = new GameObject(typeof(T).Name).AddComponent<T>();
+					s_Instance.OnSingletonInit();
 				}
 				return s_Instance;
 			}
@@ -69,16 +63,11 @@ namespace Qarth
 	public enum SDKEventID
 	{
 		OnPurchaseSuccess = 2000,
-		OnAdRewardSuccess = 2001,
 	}
 
 	public class EventSystem : TSingleton<EventSystem>
 	{
 		private Dictionary<int, List<OnEvent>> m_Handlers = new Dictionary<int, List<OnEvent>>();
-
-		public EventSystem()
-		{
-		}
 
 		internal static int ToKey<T>(T key)
 		{
@@ -104,18 +93,17 @@ namespace Qarth
 				list.Remove(fun);
 		}
 
-		public bool Send<T>(T key, params object[] param)
+		public void Send<T>(T key, params object[] param)
 		{
 			int k = ToKey(key);
 			List<OnEvent> list;
-			if (!m_Handlers.TryGetValue(k, out list) || list.Count == 0)
-				return false;
+			if (!m_Handlers.TryGetValue(k, out list))
+				return;
 			foreach (var f in list.ToArray())
 			{
 				if (list.Contains(f))
 					f(k, param);
 			}
-			return true;
 		}
 	}
 
@@ -176,8 +164,7 @@ namespace Qarth
 					item.due += Math.Max(item.delay, 0.0001f);
 					if (item.count > 0 && item.fired >= item.count)
 						m_Items.Remove(item);
-					if (item.callback != null)
-						item.callback(index);
+					item.callback(index);
 					if (item.delay <= 0)
 						break;
 				}
@@ -214,7 +201,7 @@ namespace Qarth
 		public static Vector2 String2Vector2(string value, char separator)
 		{
 			var parts = value.Split(separator);
-			return new Vector2(String2Float(parts[0]), parts.Length > 1 ? String2Float(parts[1]) : 0);
+			return new Vector2(String2Float(parts[0]), String2Float(parts[1]));
 		}
 
 		public static float String2Float(string value)
@@ -234,8 +221,7 @@ namespace Qarth
 		private static IEnumerator DelayRoutine(Action action, float delay)
 		{
 			yield return new WaitForSeconds(delay);
-			if (action != null)
-				action();
+			action();
 		}
 
 		public static T AddMissingComponent<T>(this GameObject go) where T : Component
@@ -258,7 +244,7 @@ namespace Qarth
 			id = Timer.S.Post2Scale(i =>
 			{
 				elapsed += Time.deltaTime;
-				float k = duration <= 0 ? 1 : Mathf.Clamp01(elapsed / duration);
+				float k = Mathf.Clamp01(elapsed / duration);
 				if (scroll != null)
 					scroll.verticalNormalizedPosition = start + (value - start) * k;
 				if (k >= 1 || scroll == null)

@@ -10,35 +10,18 @@ namespace Qarth
 {
 	public class DataDirtyRecorder
 	{
-		internal bool isDirty;
 	}
 
+	// One dirty flag for the save: set by any SetDataDirty (sub-objects of the save may have no recorder), cleared on save.
 	public class DataDirtyHandler
 	{
-		private bool m_IsDirty;
-		private DataDirtyRecorder m_Recorder;
-
-		// Set by any handler's SetDataDirty (sub-objects of the save may have no recorder); cleared on save.
 		internal static bool s_AnyDirty;
 
-		internal bool isDirty { get { return s_AnyDirty || m_IsDirty || (m_Recorder != null && m_Recorder.isDirty); } }
+		public void SetDirtyRecorder(DataDirtyRecorder recorder) { }
 
-		public void SetDirtyRecorder(DataDirtyRecorder recorder) { m_Recorder = recorder; }
+		public void SetDataDirty() { s_AnyDirty = true; }
 
-		public void SetDataDirty()
-		{
-			m_IsDirty = true;
-			s_AnyDirty = true;
-			if (m_Recorder != null)
-				m_Recorder.isDirty = true;
-		}
-
-		public void ResetDataDirty()
-		{
-			m_IsDirty = false;
-			if (m_Recorder != null)
-				m_Recorder.isDirty = false;
-		}
+		public void ResetDataDirty() { }
 	}
 
 	public class IDataClass : DataDirtyHandler
@@ -50,8 +33,6 @@ namespace Qarth
 	public class DataClassHandler<T> where T : IDataClass, new()
 	{
 		protected static T m_Data;
-		private static int s_AutoSaveTimer = -1;
-		private static Timer s_AutoSaveOwner;
 
 		public static T data { get { return m_Data; } }
 
@@ -78,7 +59,6 @@ namespace Qarth
 
 		public static void Load()
 		{
-			m_Data = default(T);
 			string path = filePath;
 			if (File.Exists(path))
 			{
@@ -100,24 +80,20 @@ namespace Qarth
 			m_Data.OnDataLoadFinish();
 		}
 
-		public static void Save(bool force = false)
+		public static void Save(bool force)
 		{
 			if (m_Data == null)
 				return;
 			File.WriteAllText(filePath, JsonSerializer.Serialize(m_Data, s_Options));
-			m_Data.ResetDataDirty();
 			DataDirtyHandler.s_AnyDirty = false;
 		}
 
-		// Checks once a second (real time) and saves when the data or its recorder is dirty.
+		// Checks once a second (real time) and saves when the data is dirty.
 		public static void EnableAutoSave()
 		{
-			if (s_AutoSaveOwner != null && s_AutoSaveOwner == Timer.S)
-				return;
-			s_AutoSaveOwner = Timer.S;
-			s_AutoSaveTimer = Timer.S.Post2Really(i =>
+			Timer.S.Post2Really(i =>
 			{
-				if (m_Data != null && m_Data.isDirty)
+				if (DataDirtyHandler.s_AnyDirty)
 					Save(false);
 			}, 1, -1);
 		}

@@ -7,7 +7,6 @@ namespace Qarth
 {
 	public interface ITrigger
 	{
-		bool isReady { get; }
 		void SetParam(object[] param);
 		void Start(Action<bool, ITrigger> listener);
 		void Stop();
@@ -36,17 +35,11 @@ namespace Qarth
 				return null;
 			return slash < 0 ? root.transform : root.transform.Find(m_Path.Substring(slash + 1));
 		}
-
-		public override string ToString() { return "#" + m_Path; }
 	}
 
 	public class AbstractGuideCommand
 	{
 		internal GuideStepRunner step;
-
-		public AbstractGuideCommand()
-		{
-		}
 
 		public virtual void SetParam(object[] pv) { }
 		protected virtual void OnStart() { }
@@ -58,10 +51,10 @@ namespace Qarth
 			OnStart();
 		}
 
-		internal void Finish(bool forceClean)
+		internal void Finish()
 		{
 			step = null;
-			OnFinish(forceClean);
+			OnFinish(false);
 		}
 
 		public void FinishStep()
@@ -74,20 +67,17 @@ namespace Qarth
 	// Built-in: OpenPanelCommand:PanelName,arg1,... opens the panel with (PanelName, arg1, ...); on finish hides it.
 	public class OpenPanelCommand : AbstractGuideCommand
 	{
-		private object[] m_Params = new object[0];
+		private object[] m_Params;
 
-		public override void SetParam(object[] pv) { m_Params = pv ?? new object[0]; }
+		public override void SetParam(object[] pv) { m_Params = pv; }
 
 		protected override void OnStart()
 		{
-			if (m_Params.Length > 0)
-				UIMgr.S.OpenPanel(m_Params[0].ToString(), m_Params);
+			UIMgr.S.OpenPanel(m_Params[0].ToString(), m_Params);
 		}
 
 		protected override void OnFinish(bool forceClean)
 		{
-			if (m_Params.Length == 0)
-				return;
 			AbstractPanel panel = UIMgr.S.FindPanel(m_Params[0].ToString());
 			if (panel is AbstractAnimPanel)
 				((AbstractAnimPanel)panel).HideSelfWithAnim();
@@ -108,7 +98,7 @@ namespace Qarth
 				return;
 			finished = true;
 			foreach (var c in commands)
-				c.Finish(false);
+				c.Finish();
 			onFinish();
 		}
 	}
@@ -126,7 +116,6 @@ namespace Qarth
 		private Dictionary<string, Type> m_Triggers = new Dictionary<string, Type>();
 		private List<GuideState> m_Guides;
 		private GuideState m_Current;
-		private bool m_Tracking;
 
 		public GuideMgr()
 		{
@@ -141,9 +130,6 @@ namespace Qarth
 
 		public void StartGuideTrack()
 		{
-			if (m_Tracking)
-				return;
-			m_Tracking = true;
 			m_Guides = new List<GuideState>();
 			foreach (var g in TDGuideTable.dataList)
 				m_Guides.Add(new GuideState { data = g });
@@ -152,7 +138,7 @@ namespace Qarth
 
 		private void Evaluate()
 		{
-			if (m_Current != null || m_Guides == null)
+			if (m_Current != null)
 				return;
 			foreach (var g in m_Guides)
 			{

@@ -8,17 +8,8 @@ namespace Qarth
 	// A component: OnComAwake runs once when it is added (AddComponent -> Awake).
 	public class AbstractModule : MonoBehaviour
 	{
-		private bool m_ComAwaked;
-
-		public AbstractModule()
-		{
-		}
-
 		private void Awake()
 		{
-			if (m_ComAwaked)
-				return;
-			m_ComAwaked = true;
 			OnComAwake();
 		}
 
@@ -30,10 +21,6 @@ namespace Qarth
 	public class ExecuteNode
 	{
 		internal bool begun;
-
-		public ExecuteNode()
-		{
-		}
 
 		public bool isFinish { get; set; }
 
@@ -50,10 +37,6 @@ namespace Qarth
 		private int m_Timer = -1;
 		private Action m_OnFinish;
 
-		public AbstractStartProcess()
-		{
-		}
-
 		protected virtual void InitExechuteContainer()
 		{
 		}
@@ -65,8 +48,6 @@ namespace Qarth
 
 		public void StartProcess(Action onFinish)
 		{
-			m_Nodes.Clear();
-			m_Index = 0;
 			m_OnFinish = onFinish;
 			InitExechuteContainer();
 			m_Timer = Timer.S.Post2Really(i => Tick(), 0, -1);
@@ -91,10 +72,7 @@ namespace Qarth
 			{
 				Timer.S.Cancel(m_Timer);
 				Log.i("StartProcess finished");
-				var done = m_OnFinish;
-				m_OnFinish = null;
-				if (done != null)
-					done();
+				m_OnFinish();
 			}
 		}
 	}

@@ -18,7 +18,6 @@ namespace Qarth
 			m_Value = Num.TryParse(string.IsNullOrEmpty(value) ? "0" : value.Trim(), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out v) ? v : Num.Zero;
 		}
 
-		public static implicit operator BigInteger(int v) { return new BigInteger((Num)v); }
 		public static implicit operator BigInteger(long v) { return new BigInteger((Num)v); }
 
 		private static Num V(BigInteger b) { return ReferenceEquals(b, null) ? Num.Zero : b.m_Value; }
@@ -61,8 +60,6 @@ namespace Qarth
 
 		public static implicit operator EInt(int v) { return new EInt { m_Value = v }; }
 		public static implicit operator int(EInt v) { return v.m_Value; }
-
-		public override string ToString() { return m_Value.ToString(CultureInfo.InvariantCulture); }
 	}
 
 	public struct EFloat
@@ -71,7 +68,5 @@ namespace Qarth
 
 		public static implicit operator EFloat(float v) { return new EFloat { m_Value = v }; }
 		public static implicit operator float(EFloat v) { return v.m_Value; }
-
-		public override string ToString() { return m_Value.ToString(CultureInfo.InvariantCulture); }
 	}
 }

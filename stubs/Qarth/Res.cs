@@ -13,13 +13,9 @@ namespace Qarth
 
 	public class ResLoader
 	{
-		private static Dictionary<string, Sprite> s_Sprites = new Dictionary<string, Sprite>();
-
-		public string name { get; private set; }
-
 		public static ResLoader Allocate(string name, object param = null)
 		{
-			return new ResLoader { name = name };
+			return new ResLoader();
 		}
 
 		public Object LoadSync(string name)
@@ -36,10 +32,7 @@ namespace Qarth
 
 		public Sprite FindSprite(string atlasName, string spriteName)
 		{
-			Sprite spr;
-			if (!s_Sprites.TryGetValue(spriteName, out spr) || spr == null)
-				s_Sprites[spriteName] = spr = Sprite.Blank(spriteName);
-			return spr;
+			return Sprite.Blank(spriteName);
 		}
 	}
 
@@ -65,11 +58,8 @@ namespace Qarth
 		private readonly Stack<GameObject> m_Cache = new Stack<GameObject>();
 		internal readonly HashSet<GameObject> instances = new HashSet<GameObject>();
 
-		public string name { get; private set; }
-
-		public GameObjectPool(string name, GameObject prefab, int maxCount, int initCount)
+		internal GameObjectPool(GameObject prefab, int maxCount)
 		{
-			this.name = name;
 			m_Prefab = prefab;
 			m_MaxCount = maxCount;
 		}
@@ -92,9 +82,7 @@ namespace Qarth
 
 		public void Recycle(GameObject go)
 		{
-			if (go == null)
-				return;
-			if (m_Cache.Count >= m_MaxCount && m_MaxCount > 0)
+			if (m_Cache.Count >= m_MaxCount)
 			{
 				instances.Remove(go);
 				Object.Destroy(go);
@@ -110,17 +98,15 @@ namespace Qarth
 	{
 		private Dictionary<string, GameObjectPool> m_Pools = new Dictionary<string, GameObjectPool>();
 
-		public bool AddPool(string poolName, GameObject prefab, int maxCount, int initCount)
+		public void AddPool(string poolName, GameObject prefab, int maxCount, int initCount)
 		{
-			if (m_Pools.ContainsKey(poolName))
-				return false;
-			m_Pools[poolName] = new GameObjectPool(poolName, prefab, maxCount, initCount);
-			return true;
+			if (!m_Pools.ContainsKey(poolName))
+				m_Pools[poolName] = new GameObjectPool(prefab, maxCount);
 		}
 
 		public GameObjectPool CreatePool(string poolName, GameObject prefab, int maxCount, int initCount, UIPoolStrategy strategy)
 		{
-			var pool = new GameObjectPool(poolName, prefab, maxCount, initCount);
+			var pool = new GameObjectPool(prefab, maxCount);
 			m_Pools[poolName] = pool;
 			return pool;
 		}

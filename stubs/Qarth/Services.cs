@@ -36,7 +36,7 @@ namespace Qarth
 	public class AdDisplayer
 	{
 		private Action<bool, bool, string> m_Callback;
-		private string m_PlacementID = "";
+		private string m_PlacementID;
 
 		public static AdDisplayer Builder() { return new AdDisplayer(); }
 
@@ -44,23 +44,20 @@ namespace Qarth
 		public AdDisplayer SetForceShow(bool force) { return this; }
 		public AdDisplayer SetPlacementID(string id) { m_PlacementID = id; return this; }
 
-		public bool Show(string tag)
+		public void Show(string tag)
 		{
 			bool shown = AdsMgr.S.testAdReady;
 			Log.i("[Ads] " + tag + (shown ? " shown (test)" : " not shown: no ad"));
-			if (m_Callback != null)
-				m_Callback(shown, shown, m_PlacementID);
-			return shown;
+			m_Callback(shown, shown, m_PlacementID);
 		}
 	}
 
 	// The store answers unpaid; only a test's TestPay makes a purchase succeed.
 	public class PurchaseMgr : TMonoSingleton<PurchaseMgr>
 	{
-		public bool DoPurchase(TDPurchase item)
+		public void DoPurchase(TDPurchase item)
 		{
 			Log.i("[Purchase] " + (item != null ? item.id : "null") + " not paid: no store");
-			return false;
 		}
 
 		// Test-only switch.
@@ -89,9 +86,9 @@ namespace Qarth
 
 	public class DataAnalysisMgr : TMonoSingleton<DataAnalysisMgr>
 	{
-		public void CustomEvent(string eventId, string label = null)
+		public void CustomEvent(string eventId, string label)
 		{
-			Log.i("[Analytics] " + eventId + (label != null ? " " + label : ""));
+			Log.i("[Analytics] " + eventId + " " + label);
 		}
 
 		public void CustomEventDailySingle(string eventId)

@@ -3,7 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
+using Row = System.Collections.Generic.Dictionary<string, string>;
 
 namespace Qarth
 {
@@ -21,7 +23,7 @@ namespace Qarth
 
 		public DataStreamReader(byte[] data)
 		{
-			string text = data == null ? "" : Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
+			string text = Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
 			bool first = true;
 			foreach (var raw in text.Split('\n'))
 			{
@@ -52,7 +54,7 @@ namespace Qarth
 			for (int i = 0; i < m_Head.Length; ++i)
 			{
 				int slot;
-				result[i] = head != null && head.TryGetValue(m_Head[i], out slot) ? slot : -1;
+				result[i] = head.TryGetValue(m_Head[i], out slot) ? slot : -1;
 			}
 			return result;
 		}
@@ -120,51 +122,45 @@ namespace Qarth
 				data = File.ReadAllBytes(path);
 			else
 				Log.w("Table file missing: " + path);
-			if (meta.onParse != null)
-				meta.onParse(data);
+			meta.onParse(data);
 		}
 	}
 
-	// Rows of a table in file order, each as column name -> text (Qarth's own small tables).
+	// Rows of one of Qarth's own small tables, each as column name -> text.
 	internal class SimpleTable
 	{
-		private readonly TDTableMetaData m_Meta;
-		private bool m_Loaded;
-		public List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
+		private List<Row> m_Rows = new List<Row>();
 
-		public SimpleTable(string name) { m_Meta = new TDTableMetaData(Parse, name); }
+		public readonly TDTableMetaData metaData;
 
-		public TDTableMetaData metaData { get { return m_Meta; } }
+		public SimpleTable(string name) { metaData = new TDTableMetaData(Parse, name); }
 
 		private void Parse(byte[] data)
 		{
-			m_Loaded = true;
-			rows.Clear();
 			var reader = new DataStreamReader(data);
 			for (int r = reader.GetRowCount(); r > 0; --r)
 			{
-				var row = new Dictionary<string, string>();
+				var row = new Row();
 				int col;
 				while ((col = reader.MoreFieldOnRow()) != -1)
 					row[reader.head[col]] = reader.ReadString();
-				rows.Add(row);
+				m_Rows.Add(row);
 			}
 		}
 
-		public List<Dictionary<string, string>> Rows()
-		{
-			if (!m_Loaded)
-				TableLoader.Load(m_Meta);
-			return rows;
-		}
+		// The first row whose id is the key, or null.
+		public Row Find(string id) { return m_Rows.Find(row => Get(row, "id") == id); }
 
-		public static string Get(Dictionary<string, string> row, string key)
+		// The rows that pass the filter, in order of their id number.
+		public List<Row> Where(Func<Row, bool> filter) { return m_Rows.Where(filter).OrderBy(row => GetInt(row, "id")).ToList(); }
+
+		public static string Get(Row row, string key)
 		{
 			string v;
 			return row.TryGetValue(key, out v) ? v : "";
 		}
 
-		public static int GetInt(Dictionary<string, string> row, string key)
+		public static int GetInt(Row row, string key)
 		{
 			int v;
 			return int.TryParse(Get(row, key), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : 0;
@@ -179,12 +175,8 @@ namespace Qarth
 
 		public static string Get(string key)
 		{
-			foreach (var row in s_Table.Rows())
-			{
-				if (SimpleTable.Get(row, "id") == key)
-					return SimpleTable.Get(row, "content");
-			}
-			return key;
+			Row row = s_Table.Find(key);
+			return row != null ? SimpleTable.Get(row, "content") : key;
 		}
 	}
 
@@ -193,7 +185,6 @@ namespace Qarth
 		public string id;
 		public int itemNum;
 		public float price;
-		public string productId;
 	}
 
 	public static class TDPurchaseTable
@@ -204,16 +195,13 @@ namespace Qarth
 
 		public static TDPurchase GetData(string key)
 		{
-			foreach (var row in s_Table.Rows())
+			Row row = s_Table.Find(key);
+			if (row == null)
 			{
-				if (SimpleTable.Get(row, "id") != key)
-					continue;
-				float price;
-				float.TryParse(SimpleTable.Get(row, "price"), NumberStyles.Float, CultureInfo.InvariantCulture, out price);
-				return new TDPurchase { id = key, itemNum = SimpleTable.GetInt(row, "itemNum"), price = price, productId = SimpleTable.Get(row, "productId") };
+				Log.w("Can't find key " + key + " in TDPurchase");
+				return null;
 			}
-			Log.w("Can't find key " + key + " in TDPurchase");
-			return null;
+			return new TDPurchase { id = key, itemNum = SimpleTable.GetInt(row, "itemNum"), price = Helper.String2Float(SimpleTable.Get(row, "price")) };
 		}
 	}
 
@@ -227,7 +215,6 @@ namespace Qarth
 	public class TDGuideStep
 	{
 		public int id;
-		public int guideID;
 		public string commands;
 	}
 
@@ -239,14 +226,7 @@ namespace Qarth
 
 		public static List<TDGuide> dataList
 		{
-			get
-			{
-				var list = new List<TDGuide>();
-				foreach (var row in s_Table.Rows())
-					list.Add(new TDGuide { id = SimpleTable.GetInt(row, "id"), requireGuide = SimpleTable.GetInt(row, "requireGuide"), trigger = SimpleTable.Get(row, "trigger") });
-				list.Sort((a, b) => a.id.CompareTo(b.id));
-				return list;
-			}
+			get { return s_Table.Where(row => true).ConvertAll(row => new TDGuide { id = SimpleTable.GetInt(row, "id"), requireGuide = SimpleTable.GetInt(row, "requireGuide"), trigger = SimpleTable.Get(row, "trigger") }); }
 		}
 	}
 
@@ -258,14 +238,7 @@ namespace Qarth
 
 		public static List<TDGuideStep> GetStepsOfGuide(int guideID)
 		{
-			var list = new List<TDGuideStep>();
-			foreach (var row in s_Table.Rows())
-			{
-				if (SimpleTable.GetInt(row, "guideID") == guideID)
-					list.Add(new TDGuideStep { id = SimpleTable.GetInt(row, "id"), guideID = guideID, commands = SimpleTable.Get(row, "commands") });
-			}
-			list.Sort((a, b) => a.id.CompareTo(b.id));
-			return list;
+			return s_Table.Where(row => SimpleTable.GetInt(row, "guideID") == guideID).ConvertAll(row => new TDGuideStep { id = SimpleTable.GetInt(row, "id"), commands = SimpleTable.Get(row, "commands") });
 		}
 	}
 }

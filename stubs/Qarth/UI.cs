@@ -3,14 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Qarth
 {
 	public enum BackKeyCodeResult
 	{
 		NOT_PROCESS,
-		PROCESS_AND_PASS,
 		PROCESS_AND_BLOCK,
 	}
 
@@ -35,7 +33,6 @@ namespace Qarth
 		public static string PREFIX_PATH { get; set; }
 
 		public string key;
-		public string path;
 		public string name;
 	}
 
@@ -47,30 +44,28 @@ namespace Qarth
 	public static class UIDataTable
 	{
 		private static Dictionary<string, PanelData> s_Panels = new Dictionary<string, PanelData>();
-		private static bool s_ABMode;
 
-		public static void SetABMode(bool value) { s_ABMode = value; }
+		public static void SetABMode(bool value) { }
 
-		public static void AddPanelData<T>(T uiID, object factory, string path, bool isSingle = true, int sortIndex = 0)
+		// Panels are registered by enum; the name is the last part of the path.
+		public static void AddPanelData<T>(T uiID, object factory, string path, bool isSingle, int sortIndex)
 		{
 			string key = KeyOf(uiID);
-			int slash = path.LastIndexOf('/');
-			s_Panels[key] = new PanelData { key = key, path = path, name = slash < 0 ? path : path.Substring(slash + 1) };
+			s_Panels[key] = new PanelData { key = key, name = path.Substring(path.LastIndexOf('/') + 1) };
 		}
 
 		// Enum keys are (enum type, value); a string is a panel name.
-		internal static string KeyOf(object id)
+		private static string KeyOf(object id)
 		{
 			if (id is string)
 				return "name:" + id;
 			return id.GetType().FullName + ":" + Convert.ToInt32(id, CultureInfo.InvariantCulture);
 		}
 
+		// A string finds the registered panel of that name; unregistered ids get a panel named after them.
 		internal static PanelData Find(object id)
 		{
 			PanelData data;
-			if (s_Panels.TryGetValue(KeyOf(id), out data))
-				return data;
 			if (id is string)
 			{
 				foreach (var d in s_Panels.Values)
@@ -79,50 +74,22 @@ namespace Qarth
 						return d;
 				}
 			}
-			return new PanelData { key = KeyOf(id), name = id.ToString(), path = id.ToString() };
+			else if (s_Panels.TryGetValue(KeyOf(id), out data))
+				return data;
+			return new PanelData { key = KeyOf(id), name = id.ToString() };
 		}
 	}
 
-	// The scene object "UIRoot" (a Canvas) with its child "UICamera" (the UI camera, 1 unit = 1 screen pixel).
+	// The scene object "UIRoot" (a Canvas, built by the host) with its child "UICamera" (the UI camera, 1 unit = 1 screen pixel).
 	public class UIRoot
 	{
-		public GameObject gameObject { get; private set; }
-		public Transform transform { get { return gameObject.transform; } }
+		public Transform transform { get; private set; }
 		public Camera uiCamera { get; private set; }
 
-		internal bool alive { get { return gameObject != null && uiCamera != null; } }
-
-		internal static UIRoot FindOrCreate()
+		internal UIRoot(Transform root)
 		{
-			var root = new UIRoot();
-			root.gameObject = GameObject.Find("UIRoot");
-			if (root.gameObject == null)
-			{
-				root.gameObject = new GameObject("UIRoot");
-				root.gameObject.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-			}
-			Transform camTrans = root.gameObject.transform.Find("UICamera");
-			Camera cam = camTrans != null ? camTrans.GetComponent<Camera>() : null;
-			if (cam == null)
-			{
-				var camGo = camTrans != null ? camTrans.gameObject : new GameObject("UICamera");
-				camGo.transform.SetParent(root.gameObject.transform, false);
-				camGo.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -10);
-				cam = camGo.AddComponent<Camera>();
-				cam.orthographic = true;
-				cam.orthographicSize = Screen.height / 2f;
-			}
-			root.uiCamera = cam;
-			Canvas canvas = root.gameObject.GetComponent<Canvas>();
-			if (canvas == null)
-			{
-				canvas = root.gameObject.AddComponent<Canvas>();
-				canvas.renderMode = RenderMode.ScreenSpaceCamera;
-				canvas.worldCamera = cam;
-				if (root.gameObject.GetComponent<GraphicRaycaster>() == null)
-					root.gameObject.AddComponent<GraphicRaycaster>();
-			}
-			return root;
+			transform = root;
+			uiCamera = root.Find("UICamera").GetComponent<Camera>();
 		}
 	}
 
@@ -136,8 +103,8 @@ namespace Qarth
 		{
 			get
 			{
-				if (m_Root == null || !m_Root.alive)
-					m_Root = UIRoot.FindOrCreate();
+				if (m_Root == null)
+					m_Root = new UIRoot(GameObject.Find("UIRoot").transform);
 				return m_Root;
 			}
 		}
@@ -146,32 +113,13 @@ namespace Qarth
 
 		public AbstractPanel OpenPanel(string panelName, params object[] args) { return Open(panelName, args); }
 
-		public AbstractPanel OpenTopPanel<T>(T uiID, Action<AbstractPanel> listener, params object[] args)
-		{
-			var panel = Open(uiID, args);
-			if (listener != null)
-				listener(panel);
-			return panel;
-		}
+		public AbstractPanel OpenTopPanel<T>(T uiID, Action<AbstractPanel> listener, params object[] args) { return Open(uiID, args); }
 
-		public void ClosePanelAsUIID<T>(T uiID)
-		{
-			var panel = FindPanel(uiID);
-			if (panel != null)
-				ClosePanel(panel);
-		}
+		public void ClosePanelAsUIID<T>(T uiID) { ClosePanel(Find(uiID)); }
 
-		public AbstractPanel FindPanel<T>(T uiID) { return FindByKey(UIDataTable.Find(uiID).key); }
+		public AbstractPanel FindPanel<T>(T uiID) { return Find(uiID); }
 
-		public AbstractPanel FindPanel(string panelName)
-		{
-			foreach (var p in GetOpenPanels())
-			{
-				if (p.panelName == panelName)
-					return p;
-			}
-			return null;
-		}
+		public AbstractPanel FindPanel(string panelName) { return Find(panelName); }
 
 		// Engine-side: the open panels, bottom first (the last one is the topmost).
 		public List<AbstractPanel> GetOpenPanels()
@@ -190,23 +138,19 @@ namespace Qarth
 				list[list.Count - 1].OnBackKeyDown();
 		}
 
-		private AbstractPanel FindByKey(string key)
+		private AbstractPanel Find(object uiID)
 		{
-			foreach (var p in m_Panels)
-			{
-				if (p != null && p.panelKey == key)
-					return p;
-			}
-			return null;
+			string key = UIDataTable.Find(uiID).key;
+			return m_Panels.Find(p => p != null && p.panelKey == key);
 		}
 
 		private AbstractPanel Open(object uiID, object[] args)
 		{
-			PanelData data = UIDataTable.Find(uiID);
-			AbstractPanel panel = FindByKey(data.key);
-			Transform root = uiRoot.transform;
+			AbstractPanel panel = Find(uiID);
 			if (panel == null)
 			{
+				PanelData data = UIDataTable.Find(uiID);
+				Transform root = uiRoot.transform;
 				var prefab = Resources.Load(data.name) as GameObject;
 				GameObject go;
 				if (prefab != null)
@@ -217,17 +161,13 @@ namespace Qarth
 					go.transform.SetParent(root, false);
 				}
 				go.name = data.name;
-				panel = go.GetComponent<AbstractPanel>();
-				if (panel == null)
-					panel = go.AddComponent<AbstractPanel>();
+				panel = go.AddMissingComponent<AbstractPanel>();
 				panel.panelKey = data.key;
-				panel.panelName = data.name;
 				m_Panels.Add(panel);
 			}
 			panel.transform.SetAsLastSibling();
-			if (!panel.gameObject.activeSelf)
-				panel.gameObject.SetActive(true);
-			panel.DoOpen(args ?? new object[0]);
+			panel.gameObject.SetActive(true);
+			panel.DoOpen(args);
 			return panel;
 		}
 
@@ -254,8 +194,6 @@ namespace Qarth
 		internal void OpenDependPanel(AbstractPanel owner, object uiID)
 		{
 			var dep = Open(uiID, new object[0]);
-			if (dep == owner)
-				return;
 			dep.transform.SetSiblingIndex(owner.transform.GetSiblingIndex());
 			HashSet<AbstractPanel> owners;
 			if (!m_DependOwners.TryGetValue(dep, out owners))
@@ -265,7 +203,7 @@ namespace Qarth
 
 		internal void CloseDependPanel(AbstractPanel owner, object uiID)
 		{
-			var dep = FindByKey(UIDataTable.Find(uiID).key);
+			var dep = Find(uiID);
 			HashSet<AbstractPanel> owners;
 			if (dep == null || !m_DependOwners.TryGetValue(dep, out owners))
 				return;
@@ -284,11 +222,6 @@ namespace Qarth
 		private List<KeyValuePair<int, OnEvent>> m_Events = new List<KeyValuePair<int, OnEvent>>();
 
 		internal string panelKey;
-		internal string panelName;
-
-		public AbstractPanel()
-		{
-		}
 
 		internal void DoOpen(object[] args)
 		{
@@ -349,10 +282,6 @@ namespace Qarth
 		private const float ANIM_TIME = 0.2f;
 		private int m_AnimTimer = -1;
 		private bool m_Hiding;
-
-		public AbstractAnimPanel()
-		{
-		}
 
 		internal override void AfterOpen()
 		{

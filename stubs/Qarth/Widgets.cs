@@ -13,8 +13,7 @@ namespace Qarth
 	{
 	}
 
-	// Content: the child "Viewport/Content" or "Content", else the view itself. Cells are clones of the template
-	// (the first child of the content, kept hidden), named "<template>_<index>", siblings of the template.
+	// Cells are clones of the template (the view's first child, kept hidden), named "<template>_<index>", siblings of the template.
 	public class UGridListView : MonoBehaviour
 	{
 		private Action<Transform, int> m_Renderer;
@@ -29,12 +28,7 @@ namespace Qarth
 		public void SetDataCount(int count)
 		{
 			if (m_Template == null)
-			{
-				Transform content = transform.Find("Viewport/Content") ?? transform.Find("Content") ?? transform;
-				if (content.childCount == 0)
-					return;
-				m_Template = content.GetChild(0);
-			}
+				m_Template = transform.GetChild(0);
 			m_Template.gameObject.SetActive(false);
 			m_Cells.RemoveAll(c => c == null);
 			while (m_Cells.Count < count)
@@ -46,7 +40,7 @@ namespace Qarth
 			for (int i = 0; i < m_Cells.Count; ++i)
 			{
 				m_Cells[i].gameObject.SetActive(i < count);
-				if (i < count && m_Renderer != null)
+				if (i < count)
 					m_Renderer(m_Cells[i], i);
 			}
 		}
@@ -59,10 +53,6 @@ namespace Qarth
 		private Vector3 m_FollowPosition;
 		private bool m_HasTarget;
 		private Vector3 m_LastPoint;
-
-		public WorldUIBindPos()
-		{
-		}
 
 		public Vector3 followPosition
 		{
@@ -81,10 +71,9 @@ namespace Qarth
 			return m_HasTarget;
 		}
 
-		internal Vector3 UIPoint(Vector3 world)
+		private Vector3 UIPoint(Vector3 world)
 		{
-			Camera cam = Camera.main;
-			Vector3 screen = cam != null ? cam.WorldToScreenPoint(world) : world;
+			Vector3 screen = Camera.main.WorldToScreenPoint(world);
 			return new Vector3(screen.x, screen.y, transform.position.z);
 		}
 

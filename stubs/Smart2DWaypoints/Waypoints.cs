@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Assets.Plugins.Smart2DWaypoints.Scripts
 {
-	public enum LoopType { Once, Loop, PingPong }
+	public enum LoopType { Loop, PingPong }
 
 	public class Path : MonoBehaviour
 	{
@@ -79,15 +79,10 @@ namespace Assets.Plugins.Smart2DWaypoints.Scripts
 
 		void Next(int n)
 		{
-			if (LoopType == LoopType.Loop) m_Target = (m_Target + 1) % n;
-			else if (LoopType == LoopType.PingPong)
-			{
-				if (n < 2) return;
-				if (m_Target + m_Dir < 0 || m_Target + m_Dir >= n) m_Dir = -m_Dir;
-				m_Target += m_Dir;
-			}
-			else if (m_Target + 1 < n) m_Target++;
-			else m_Path = null;
+			if (LoopType == LoopType.Loop) { m_Target = (m_Target + 1) % n; return; }
+			if (n < 2) return;
+			if (m_Target + m_Dir < 0 || m_Target + m_Dir >= n) m_Dir = -m_Dir;
+			m_Target += m_Dir;
 		}
 	}
 }

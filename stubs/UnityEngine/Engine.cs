@@ -91,12 +91,7 @@ namespace UnityEngine
 		}
 		internal static void Deactivate(GameObject go)
 		{
-			foreach (var c in go.m_Components.ToArray())
-			{
-				var mb = c as MonoBehaviour;
-				if (mb != null) mb.StopAllCoroutines();
-				CallDisable(c);
-			}
+			foreach (var c in go.m_Components.ToArray()) Disable(c);
 			foreach (var ch in go.m_Transform.m_Children.ToArray()) Deactivate(ch.m_GameObject);
 		}
 		internal static void SetInScene(GameObject go, bool inScene)
@@ -107,7 +102,19 @@ namespace UnityEngine
 
 		// ---- destroy ----
 		internal static void QueueDestroy(Object o) { if (!s_DestroyQueue.Contains(o)) s_DestroyQueue.Add(o); }
-		internal static void DestroyNow(Object o)
+		static void Disable(Component c)
+		{
+			foreach (var co in s_Coroutines) if (ReferenceEquals(co.m_Owner, c)) co.m_Done = true;
+			CallDisable(c);
+		}
+		// Disabled (a no-op if it already is), then OnDestroy.
+		static void Kill(Component c)
+		{
+			Disable(c);
+			if (c.m_Awoken) Call(c, HooksOf(c.GetType()).OnDestroy);
+			c.m_Destroyed = true;
+		}
+		static void DestroyNow(Object o)
 		{
 			if (o.m_Destroyed) return;
 			var go = o as GameObject;
@@ -123,23 +130,12 @@ namespace UnityEngine
 			var c = o as Component;
 			if (c == null) { o.m_Destroyed = true; return; }
 			if (c is Transform) { DestroyNow(c.m_GameObject); return; }
-			var mb = c as MonoBehaviour;
-			if (mb != null) mb.StopAllCoroutines();
-			CallDisable(c);
-			if (c.m_Awoken) Call(c, HooksOf(c.GetType()).OnDestroy);
+			Kill(c);
 			c.m_GameObject.m_Components.Remove(c);
-			c.m_Destroyed = true;
 		}
 		static void DestroyTree(GameObject go)
 		{
-			foreach (var c in go.m_Components.ToArray())
-			{
-				if (c.m_Destroyed) continue;
-				var mb = c as MonoBehaviour;
-				if (mb != null) mb.StopAllCoroutines();
-				if (c.m_Awoken) Call(c, HooksOf(c.GetType()).OnDestroy);
-				c.m_Destroyed = true;
-			}
+			foreach (var c in go.m_Components.ToArray()) if (!c.m_Destroyed) Kill(c);
 			foreach (var ch in go.m_Transform.m_Children.ToArray()) DestroyTree(ch.m_GameObject);
 			go.m_Destroyed = true;
 		}
@@ -150,7 +146,6 @@ namespace UnityEngine
 			Time.s_FrameCount++;
 			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
-			Time.unscaledTime += FrameTime;
 			Time.time += Time.deltaTime;
 			s_Live.RemoveAll(c => c.m_Destroyed);
 			foreach (var c in s_Live.ToArray())
@@ -219,8 +214,9 @@ namespace UnityEngine
 			}
 		}
 
-		public static void SendApplicationPause(bool paused) { foreach (var c in s_Live.ToArray()) if (!c.m_Destroyed && c.m_GameObject.activeInHierarchy) Call(c, HooksOf(c.GetType()).Pause, paused); }
-		public static void SendApplicationFocus(bool focus) { foreach (var c in s_Live.ToArray()) if (!c.m_Destroyed && c.m_GameObject.activeInHierarchy) Call(c, HooksOf(c.GetType()).Focus, focus); }
+		public static void SendApplicationPause(bool paused) { Broadcast(h => h.Pause, paused); }
+		public static void SendApplicationFocus(bool focus) { Broadcast(h => h.Focus, focus); }
+		static void Broadcast(Func<Hooks, MethodInfo> hook, bool arg) { foreach (var c in s_Live.ToArray()) if (!c.m_Destroyed && c.m_GameObject.activeInHierarchy) Call(c, hook(HooksOf(c.GetType())), arg); }
 
 		// ---- scene helpers ----
 		internal static List<GameObject> SceneObjects(bool activeOnly)
@@ -252,7 +248,7 @@ namespace UnityEngine
 		internal static bool IsUIType(Type t)
 		{
 			return typeof(UI.Graphic).IsAssignableFrom(t) || typeof(UI.Selectable).IsAssignableFrom(t) || typeof(UI.ScrollRect).IsAssignableFrom(t)
-				|| typeof(Canvas).IsAssignableFrom(t) || typeof(UI.Mask).IsAssignableFrom(t);
+				|| typeof(Canvas).IsAssignableFrom(t);
 		}
 		internal static RectTransform MakeRect(GameObject go)
 		{
@@ -277,10 +273,8 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static int s_FrameCount;
-		public static float deltaTime, unscaledDeltaTime, time, unscaledTime;
+		public static float deltaTime, unscaledDeltaTime, time;
 		public static float timeScale = 1f;
-		public static int frameCount { get { return s_FrameCount; } }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 	}
 
 	public static class Screen
@@ -289,8 +283,7 @@ namespace UnityEngine
 		public static int height { get { return 1920; } }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, LinuxPlayer, LinuxEditor, Android, IPhonePlayer }
+	public enum NetworkReachability { NotReachable }
 
 	public static class Application
 	{
@@ -305,13 +298,11 @@ namespace UnityEngine
 			}
 		}
 		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
-		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 	}
 
 	public static class PlayerPrefs
 	{
-		internal static Dictionary<string, string> s_Data;
+		static Dictionary<string, string> s_Data;
 		static string s_File;
 		static Dictionary<string, string> Data
 		{
@@ -329,14 +320,10 @@ namespace UnityEngine
 		static string Get(string key, char kind) { string v; return Data.TryGetValue(key, out v) && v.Length > 1 && v[0] == kind ? v.Substring(2) : null; }
 		static void Set(string key, char kind, string v) { Data[key] = kind + ":" + v; Save(); }
 		public static int GetInt(string key, int def = 0) { var v = Get(key, 'i'); return v == null ? def : int.Parse(v); }
-		public static float GetFloat(string key, float def = 0) { var v = Get(key, 'f'); return v == null ? def : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string def = "") { return Get(key, 's') ?? def; }
 		public static void SetInt(string key, int v) { Set(key, 'i', v.ToString()); }
-		public static void SetFloat(string key, float v) { Set(key, 'f', v.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string v) { Set(key, 's', v ?? ""); }
-		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-		public static void Save() { File.WriteAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json"), System.Text.Json.JsonSerializer.Serialize(Data)); }
+		static void Save() { var d = Data; File.WriteAllText(s_File, System.Text.Json.JsonSerializer.Serialize(d)); }
 	}
 
 	public static class Debug

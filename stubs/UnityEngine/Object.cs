@@ -25,32 +25,17 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object o) { if (!Dead(o)) Engine.QueueDestroy(o); }
-		public static void DestroyImmediate(Object o) { if (!Dead(o)) Engine.DestroyNow(o); }
-		public static void DontDestroyOnLoad(Object o) { }
-		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Prefabs.Clone(original, null, false); }
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Prefabs.Clone(original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Prefabs.Clone(original, parent, false); }
 		public static Object Instantiate(Object original, Transform parent) { return Prefabs.Clone(original, parent, false); }
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (var o in Engine.SceneObjects(false))
-			{
-				if (typeof(T) == typeof(GameObject)) return o as T;
-				foreach (var c in o.m_Components) if (c is T && !c.m_Destroyed) return c as T;
-			}
-			return null;
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
+		public static T FindObjectOfType<T>() where T : Component { var a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
+		public static T[] FindObjectsOfType<T>() where T : Component
 		{
 			var res = new List<T>();
 			foreach (var o in Engine.SceneObjects(false))
-			{
-				if (o is T) res.Add(o as T);
 				foreach (var c in o.m_Components) if (c is T && !c.m_Destroyed) res.Add(c as T);
-			}
 			return res.ToArray();
 		}
 	}
@@ -64,9 +49,7 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true;
 		internal bool m_InScene;
 		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -111,11 +94,8 @@ namespace UnityEngine
 			foreach (var c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() { var l = new List<T>(); Collect(l, false, true); return l.ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(l, includeInactive, false, true); return l.Count > 0 ? l[0] : default(T); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(l, includeInactive, false); return l.ToArray(); }
+		public T GetComponentInChildren<T>() { var l = InChildren<T>(true); return l.Count > 0 ? l[0] : default(T); }
+		public T[] GetComponentsInChildren<T>() { return InChildren<T>(false).ToArray(); }
 		public T GetComponentInParent<T>()
 		{
 			for (var t = m_Transform; t != null; t = t.m_Parent)
@@ -125,15 +105,15 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-		internal void Collect<T>(List<T> list, bool includeInactive, bool selfOnly, bool first = false)
+		// Active objects only, depth first; first: stop at the first match.
+		List<T> InChildren<T>(bool first) { var l = new List<T>(); if (ActiveChain) Collect(l, first); return l; }
+		void Collect<T>(List<T> list, bool first)
 		{
-			if (!includeInactive && !selfOnly && !ActiveChain) return;
 			foreach (var c in m_Components) if (!c.m_Destroyed && c is T) { list.Add((T)(object)c); if (first) return; }
-			if (selfOnly) return;
 			foreach (var ch in m_Transform.m_Children.ToArray())
 			{
-				if (!includeInactive && !ch.m_GameObject.m_ActiveSelf) continue;
-				ch.m_GameObject.Collect(list, includeInactive, false, first);
+				if (!ch.m_GameObject.m_ActiveSelf) continue;
+				ch.m_GameObject.Collect(list, first);
 				if (first && list.Count > 0) return;
 			}
 		}
@@ -159,18 +139,13 @@ namespace UnityEngine
 		public Transform transform { get { return m_GameObject == null ? null : m_GameObject.m_Transform; } }
 		public override string name { get { return m_GameObject == null ? "" : m_GameObject.name; } set { if (m_GameObject != null) m_GameObject.name = value; } }
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-		public bool CompareTag(string t) { return m_GameObject.tag == t; }
 		internal virtual bool IsEnabled { get { return true; } }
 		internal virtual void OnAdded() { }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -206,16 +181,9 @@ namespace UnityEngine
 			Engine.Advance(co);
 			return co;
 		}
-		public void StopCoroutine(Coroutine co) { if (co != null) co.m_Done = true; }
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (var co in Engine.s_Coroutines) if (co.m_Owner == this && co.m_Stack.Count > 0 && co.m_Stack.ToArray()[co.m_Stack.Count - 1] == routine) co.m_Done = true;
-		}
-		public void StopAllCoroutines() { foreach (var co in Engine.s_Coroutines) if (co.m_Owner == this) co.m_Done = true; }
 	}
 
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_Owner;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
@@ -225,9 +193,9 @@ namespace UnityEngine
 		internal Coroutine m_WaitFor;
 		internal Coroutine(MonoBehaviour owner, IEnumerator e) { m_Owner = owner; m_Stack.Push(e); }
 	}
-	public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForSeconds { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
+	public sealed class WaitForEndOfFrame { }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 }

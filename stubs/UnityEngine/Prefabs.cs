@@ -12,14 +12,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string name) { return Prefabs.Get(name); }
-		public static T Load<T>(string name) where T : Object
-		{
-			if (typeof(T) == typeof(Texture2D)) return new Texture2D(100, 100) { name = name } as T;
-			var go = Prefabs.Get(name);
-			if (go == null) return null;
-			if (go is T) return go as T;
-			return typeof(Component).IsAssignableFrom(typeof(T)) ? go.GetComponent(typeof(T)) as T : null;
-		}
+		public static T Load<T>(string name) where T : Object { return Prefabs.Get(name) as T; }
 	}
 
 	internal static class Prefabs
@@ -87,9 +80,6 @@ namespace UnityEngine
 		{
 			if (!t.IsAbstract) return t;
 			if (t == typeof(Renderer)) return typeof(SpriteRenderer);
-			if (t == typeof(Collider)) return typeof(BoxCollider);
-			if (typeof(UI.Graphic).IsAssignableFrom(t)) return typeof(UI.Image);
-			if (t == typeof(UI.Selectable)) return typeof(UI.Button);
 			ScanTypes();
 			foreach (var s in s_AllTypes) if (!s.IsAbstract && t.IsAssignableFrom(s)) return s;
 			throw new ArgumentException("no concrete component type for " + t.Name);
@@ -238,15 +228,12 @@ namespace UnityEngine
 			}
 			if (v.ValueKind == JsonValueKind.Array)
 			{
-				if (t == typeof(Vector2)) return new Vector2(Num(v, 0), Num(v, 1));
-				if (t == typeof(Vector3)) return new Vector3(Num(v, 0), Num(v, 1), Num(v, 2));
-				if (t == typeof(Color)) return new Color(Num(v, 0), Num(v, 1), Num(v, 2), v.GetArrayLength() > 3 ? Num(v, 3) : 1f);
 				var et = ElementType(t);
 				var items = new List<object>();
 				foreach (var e in v.EnumerateArray()) items.Add(Convert(e, et, go));
 				return MakeCollection(t, et, items);
 			}
-			if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString()) : Enum.ToObject(t, v.GetInt64());
+			if (t.IsEnum) return Enum.Parse(t, v.GetString());
 			if (v.ValueKind == JsonValueKind.True || v.ValueKind == JsonValueKind.False) return v.GetBoolean();
 			if (v.ValueKind == JsonValueKind.String) return v.GetString();
 			if (v.ValueKind == JsonValueKind.Number) return System.Convert.ChangeType(v.GetDouble(), t, System.Globalization.CultureInfo.InvariantCulture);
@@ -280,7 +267,7 @@ namespace UnityEngine
 		static object As(GameObject g, Type t)
 		{
 			if (g == null) return null;
-			if (t == typeof(GameObject) || t == typeof(Object)) return g;
+			if (t == typeof(GameObject)) return g;
 			if (t == typeof(Transform)) return g.transform;
 			if (t == typeof(RectTransform)) return Engine.MakeRect(g);
 			return (object)g.GetComponent(t) ?? g.AddComponent(Concrete(t));
@@ -349,8 +336,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			var srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
-			if (srcGo == null) return original.ShallowCopy();
+			var srcGo = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject copy;
 			Engine.s_BuildingPrefab++;
@@ -387,7 +373,7 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
 		{
-			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+			var go = new GameObject(src.name) { tag = src.tag };
 			go.m_ActiveSelf = src.m_ActiveSelf;
 			map[src] = go;
 			if (src.m_Transform is RectTransform) Engine.MakeRect(go);

@@ -39,23 +39,20 @@ namespace UnityEngine
 	{
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public abstract class Collider : Component
 	{
 		public bool enabled = true;
-		internal virtual bool Hit(Ray ray, out float dist) { return Box(ray, transform.position, Vector3.Scale(Vector3.one, transform.lossyScale), out dist); }
-		internal static bool Box(Ray ray, Vector3 c, Vector3 size, out float dist)
+		// A unit box around the transform, scaled with it.
+		internal bool Hit(Ray ray, out float dist)
 		{
+			Vector3 c = transform.position, size = transform.lossyScale;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
 			float[] lo = { c.x - Math.Abs(size.x) / 2, c.y - Math.Abs(size.y) / 2, c.z - Math.Abs(size.z) / 2 };
@@ -73,31 +70,7 @@ namespace UnityEngine
 			return true;
 		}
 	}
-	public class BoxCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public Vector3 size = Vector3.one;
-		internal override bool Hit(Ray ray, out float dist) { return Box(ray, transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale), out dist); }
-	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-		internal override bool Hit(Ray ray, out float dist)
-		{
-			var s = transform.lossyScale;
-			float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-			var oc = ray.origin - transform.TransformPoint(center);
-			float b = Vector3.Dot(oc, ray.direction), c = Vector3.Dot(oc, oc) - r * r, disc = b * b - c;
-			dist = 0;
-			if (disc < 0) return false;
-			float sq = (float)Math.Sqrt(disc), t = -b - sq;
-			if (t < 0) t = -b + sq;
-			if (t < 0) return false;
-			dist = c <= 0 ? 0 : t;
-			return true;
-		}
-	}
+	public class BoxCollider : Collider { }
 
 	public static class Physics
 	{
@@ -113,7 +86,7 @@ namespace UnityEngine
 					if (col != null && col.enabled && !col.m_Destroyed && col.Hit(ray, out d) && d <= maxDistance && d < best)
 					{
 						best = d;
-						hitInfo = new RaycastHit { collider = col, distance = d, point = ray.GetPoint(d) };
+						hitInfo = new RaycastHit { collider = col };
 					}
 				}
 			return hitInfo.collider != null;
@@ -146,28 +119,20 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class ParticleSystem : Component
 	{
-		bool m_Playing, m_Loop = true, m_PlayOnAwake = true, m_EmissionEnabled = true;
-		float m_Duration = 5f, m_StartLifetime = 5f, m_StartDelay, m_PlayTime;
+		// Nothing is emitted; only the settings the game reads back are kept (no start delay, 5 s lifetime, emission on).
+		const float StartLifetime = 5f;
+		bool m_Loop = true;
+		float m_Duration = 5f;
 
-		void OnEnable() { if (m_PlayOnAwake) Play(); }
-		public void Play() { m_Playing = true; m_PlayTime = Time.time; }
-		public void Stop() { m_Playing = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void Clear() { }
-		public bool isPlaying
-		{
-			get
-			{
-				if (m_Playing && !m_Loop && Time.time > m_PlayTime + m_StartDelay + m_Duration + m_StartLifetime) m_Playing = false;
-				return m_Playing;
-			}
-		}
 		public MainModule main { get { return new MainModule(this); } }
-		public EmissionModule emission { get { return new EmissionModule(this); } }
+		public EmissionModule emission { get { return new EmissionModule(); } }
 
 		public struct MainModule
 		{
@@ -175,55 +140,36 @@ namespace UnityEngine
 			internal MainModule(ParticleSystem p) { m_P = p; }
 			public bool loop { get { return m_P.m_Loop; } set { m_P.m_Loop = value; } }
 			public float duration { get { return m_P.m_Duration; } set { m_P.m_Duration = value; } }
-			public float startDelayMultiplier { get { return m_P.m_StartDelay; } set { m_P.m_StartDelay = value; } }
-			public float startLifetimeMultiplier { get { return m_P.m_StartLifetime; } set { m_P.m_StartLifetime = value; } }
-			public MinMaxCurve startLifetime { get { return new MinMaxCurve(m_P.m_StartLifetime); } set { m_P.m_StartLifetime = value.constantMax; } }
-			public bool playOnAwake { get { return m_P.m_PlayOnAwake; } set { m_P.m_PlayOnAwake = value; } }
+			public float startDelayMultiplier { get { return 0f; } }
+			public float startLifetimeMultiplier { get { return StartLifetime; } }
+			public MinMaxCurve startLifetime { get { return new MinMaxCurve { constantMax = StartLifetime }; } }
 		}
 		public struct EmissionModule
 		{
-			ParticleSystem m_P;
-			internal EmissionModule(ParticleSystem p) { m_P = p; }
-			public bool enabled { get { return m_P.m_EmissionEnabled; } set { m_P.m_EmissionEnabled = value; } }
+			public bool enabled { get { return true; } }
 			public float rateOverDistanceMultiplier { get { return 0f; } }
 		}
-		public struct MinMaxCurve
-		{
-			public float constant, constantMax;
-			public MinMaxCurve(float c) { constant = c; constantMax = c; }
-		}
+		public struct MinMaxCurve { public float constantMax; }
 	}
 
 	public class Texture2D : Object
 	{
-		public int width { get; private set; }
-		public int height { get; private set; }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public int width, height;
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture == null ? "" : texture.name };
-		}
-		public static Sprite Blank(string name)
-		{
-			var t = new Texture2D(100, 100) { name = name };
-			return Create(t, new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
-		}
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { rect = rect, name = texture.name }; }
+		public static Sprite Blank(string name) { return new Sprite { rect = new Rect(0, 0, 100, 100), name = name }; }
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 
 	public class Canvas : Behaviour
 	{
 		public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
 		public Camera worldCamera { get; set; }
-		public int sortingOrder;
 		internal Canvas RootCanvas
 		{
 			get
@@ -243,11 +189,6 @@ namespace UnityEngine
 				return r.worldCamera != null ? r.worldCamera : Camera.main;
 			}
 		}
-	}
-
-	public class CanvasGroup : Behaviour
-	{
-		public float alpha = 1f;
 	}
 
 	public static class RectTransformUtility

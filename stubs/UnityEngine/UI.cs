@@ -14,7 +14,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> m_Calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
 		public override void RemoveAllListeners() { m_Calls.Clear(); }
 		public void Invoke() { foreach (var c in m_Calls.ToArray()) c(); }
 	}
@@ -22,7 +21,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
 		public override void RemoveAllListeners() { m_Calls.Clear(); }
 		public void Invoke(T0 arg) { foreach (var c in m_Calls.ToArray()) c(arg); }
 	}
@@ -34,51 +32,38 @@ namespace UnityEngine.UI
 	{
 		Color m_Color = Color.white;
 		bool m_RaycastTarget = true;
-		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+		public Color color { get { return m_Color; } set { m_Color = value; } }
 		public bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
 	}
-	public class MaskableGraphic : Graphic { }
-
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		Sprite m_Sprite;
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
 		public void SetNativeSize() { if (m_Sprite != null && rectTransform != null) rectTransform.sizeDelta = m_Sprite.rect.size; }
 	}
 
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		string m_Text = "";
-		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+		public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 	}
 
-	public class Selectable : Behaviour, IPointerDownHandler, IPointerUpHandler
+	public class Selectable : Behaviour, IPointerDownHandler
 	{
 		bool m_Interactable = true;
-		Graphic m_TargetGraphic;
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-		public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
-		public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
-		public bool IsInteractable() { return m_Interactable; }
-		public virtual void Select() { }
 		public virtual void OnPointerDown(PointerEventData eventData) { }
-		public virtual void OnPointerUp(PointerEventData eventData) { }
-		internal override void OnAdded()
-		{
-			if (!(this is Button || this is Toggle)) return;
-			m_TargetGraphic = GetComponent<Graphic>();
-			if (m_TargetGraphic == null) m_TargetGraphic = gameObject.AddComponent<Image>();
-		}
+		// A Button or Toggle comes with its target graphic, an Image.
+		internal override void OnAdded() { if ((this is Button || this is Toggle) && GetComponent<Graphic>() == null) gameObject.AddComponent<Image>(); }
 	}
 
 	public class Button : Selectable, IPointerClickHandler
 	{
 		public class ButtonClickedEvent : UnityEvent { }
 		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-		public virtual void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) m_OnClick.Invoke(); }
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
+		public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) m_OnClick.Invoke(); }
 	}
 
 	public class Toggle : Selectable, IPointerClickHandler
@@ -87,7 +72,7 @@ namespace UnityEngine.UI
 		ToggleEvent m_OnValueChanged = new ToggleEvent();
 		bool m_IsOn;
 		ToggleGroup m_Group;
-		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } }
 		public ToggleGroup group
 		{
 			get { return m_Group; }
@@ -105,23 +90,21 @@ namespace UnityEngine.UI
 			get { return m_IsOn; }
 			set
 			{
-				if (m_Group != null && !value && !m_Group.allowSwitchOff && !m_Group.AnyOtherOn(this)) value = true;
+				if (m_Group != null && !value && !m_Group.AnyOtherOn(this)) value = true;
 				if (m_IsOn == value) return;
 				m_IsOn = value;
 				if (value && m_Group != null) m_Group.NotifyToggleOn(this);
 				m_OnValueChanged.Invoke(value);
 			}
 		}
-		public virtual void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) isOn = !isOn; }
+		public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) isOn = !isOn; }
 	}
 
 	public class ToggleGroup : Behaviour
 	{
 		internal List<Toggle> m_Toggles = new List<Toggle>();
-		public bool allowSwitchOff;
 		internal bool AnyOtherOn(Toggle t) { foreach (var o in m_Toggles) if (o != t && o && o.isOn) return true; return false; }
 		internal void NotifyToggleOn(Toggle t) { foreach (var o in m_Toggles.ToArray()) if (o != t && o && o.isOn) o.isOn = false; }
-		public void SetAllTogglesOff() { bool a = allowSwitchOff; allowSwitchOff = true; foreach (var o in m_Toggles.ToArray()) if (o) o.isOn = false; allowSwitchOff = a; }
 	}
 
 	public class Slider : Selectable
@@ -135,7 +118,7 @@ namespace UnityEngine.UI
 		public class SubmitEvent : UnityEvent<string> { }
 		SubmitEvent m_OnEndEdit = new SubmitEvent();
 		string m_Text = "";
-		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
+		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } }
 		public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 	}
 
@@ -144,29 +127,22 @@ namespace UnityEngine.UI
 		public float verticalNormalizedPosition { get; set; }
 	}
 	public class GraphicRaycaster : Behaviour { }
-	public class Mask : Behaviour { }
 }
 
 namespace UnityEngine.EventSystems
 {
-	public interface IEventSystemHandler { }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 
-	public class BaseEventData { public BaseEventData(EventSystem eventSystem) { } }
-	public class PointerEventData : BaseEventData
+	public class PointerEventData
 	{
 		public Vector2 position { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public GameObject pointerPress { get; set; }
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public PointerEventData(EventSystem eventSystem) { }
 	}
 
 	public struct RaycastResult
 	{
 		public GameObject gameObject { get; set; }
-		public Vector2 screenPosition;
 	}
 
 	public class EventSystem : Behaviour
@@ -199,7 +175,7 @@ namespace UnityEngine.EventSystems
 				var p = eventData.position;
 				if (Math.Abs(p.x - centre.x) <= w / 2 && Math.Abs(p.y - centre.y) <= h / 2) hits.Add(go);
 			}
-			for (int i = hits.Count - 1; i >= 0; i--) raycastResults.Add(new RaycastResult { gameObject = hits[i], screenPosition = eventData.position });
+			for (int i = hits.Count - 1; i >= 0; i--) raycastResults.Add(new RaycastResult { gameObject = hits[i] });
 		}
 	}
 
@@ -208,8 +184,6 @@ namespace UnityEngine.EventSystems
 	{
 		static GameObject s_Target, s_Press;
 		static bool s_Forced;
-		static Vector2 s_PressPos;
-
 
 		static GameObject Top(Vector2 pos)
 		{
@@ -255,9 +229,9 @@ namespace UnityEngine.EventSystems
 		}
 		static void DoPress(GameObject top, Vector2 pos, bool forced)
 		{
-			s_Target = top; s_Forced = forced; s_PressPos = pos; s_Press = null;
+			s_Target = top; s_Forced = forced; s_Press = null;
 			if (top == null) return;
-			var data = new PointerEventData(EventSystem.current) { position = pos, pressPosition = pos };
+			var data = new PointerEventData(EventSystem.current) { position = pos };
 			var down = HandlerUp<IPointerDownHandler>(top);
 			Send<IPointerDownHandler>(down, h => h.OnPointerDown(data));
 			s_Press = down ?? HandlerUp<IPointerClickHandler>(top);
@@ -265,13 +239,11 @@ namespace UnityEngine.EventSystems
 		public static void Release(Vector2 screenPos)
 		{
 			if (s_Target == null) return;
-			var data = new PointerEventData(EventSystem.current) { position = screenPos, pressPosition = s_PressPos, pointerPress = s_Press };
 			var press = s_Press;
 			bool click = s_Forced || (press != null && HandlerUp<IPointerClickHandler>(Top(screenPos)) == press);
 			s_Target = s_Press = null; s_Forced = false;
-			if (press == null) return;
-			Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
-			if (click && press.activeInHierarchy) Send<IPointerClickHandler>(press, h => h.OnPointerClick(data));
+			var data = new PointerEventData(EventSystem.current) { position = screenPos };
+			if (click && press != null && press.activeInHierarchy) Send<IPointerClickHandler>(press, h => h.OnPointerClick(data));
 		}
 		public static bool IsOverUI(Vector2 screenPos) { return Top(screenPos) != null; }
 		public static Vector2 ScreenPoint(GameObject go)
