@@ -96,7 +96,7 @@ namespace SydaTia.Game
 		/// lifetime, or plus the longer of duration and lifetime when rate over distance is set.
 		/// Example: delay 0.2, lifetime 1.5 gives 1.7.
 		/// </summary>
-		private float ParticleSystemLength(ParticleSystem ps)
+		public float ParticleSystemLength(ParticleSystem ps)
 		{
 			float duration = 0;
 			var emission = ps.emission;

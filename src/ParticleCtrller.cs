@@ -16,10 +16,11 @@ namespace SydaTia.Game
 
 		private void OnEnable()
 		{
+			var systems = GetComponentsInChildren<ParticleSystem>();
 			m_MaxTime = 0;
-			foreach (var ps in GetComponentsInChildren<ParticleSystem>())
+			foreach (var ps in systems)
 			{
-				float length = GetLength(ps);
+				float length = EffectControl.S.ParticleSystemLength(ps);
 				if (length < 0)
 				{
 					m_MaxTime = -1;
@@ -27,7 +28,7 @@ namespace SydaTia.Game
 				}
 				m_MaxTime = Mathf.Max(m_MaxTime, length);
 			}
-			foreach (var ps in GetComponentsInChildren<ParticleSystem>())
+			foreach (var ps in systems)
 			{
 				ps.Play();
 			}
@@ -51,18 +52,6 @@ namespace SydaTia.Game
 				m_UseMaxTime = false;
 				GameObjectPoolMgr.S.Recycle(gameObject);
 			}
-		}
-
-		// -1 for a looping system, as EffectControl measures it.
-		private float GetLength(ParticleSystem ps)
-		{
-			if (!ps.emission.enabled)
-				return 0;
-			if (ps.main.loop)
-				return -1;
-			if (ps.emission.rateOverDistanceMultiplier <= 0)
-				return ps.main.startDelayMultiplier + ps.main.startLifetimeMultiplier;
-			return ps.main.startDelayMultiplier + Mathf.Max(ps.main.duration, ps.main.startLifetimeMultiplier);
 		}
 	}
 }
