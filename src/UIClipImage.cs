@@ -12,10 +12,6 @@ namespace SydaTia.Game
 		private float m_Radius;
 		private Vector3 m_Space;
 
-		public RectTransform target { get { return m_Target; } }
-		public float radius { get { return m_Radius; } }
-		public Vector3 space { get { return m_Space; } }
-
 		public void ShowClip(RectTransform target, float radius, Vector3 space)
 		{
 			m_Target = target;

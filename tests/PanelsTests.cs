@@ -200,8 +200,8 @@ namespace SydaTia.Game.Tests
 				var target = Call(M(Panel(game, "GamingPanel"), "transform"), "Find", "m_BtnQuickBuy");
 				Call(uiMgr, "OpenPanel", "UIClipPanel", new object[] { target, 80f, Vec(game, 10, 10, 0) });
 				var clip = M(Panel(game, "UIClipPanel"), "m_ClipImage");
-				Assert.Same(target, M(clip, "target"));
-				Assert.Equal(80f, F(clip, "radius"));
+				Assert.Same(target, M(clip, "m_Target"));
+				Assert.Equal(80f, F(clip, "m_Radius"));
 
 				Call(uiMgr, "OpenPanel", "GuideSpineHandPanel", new object[] { target, Vec(game, 0, 50, 0) });
 				var hand = M(Panel(game, "GuideSpineHandPanel"), "m_Hand");
