@@ -195,20 +195,16 @@ namespace SydaTia.Game.Tests
 		{
 			using (var game = new GameSession())
 			{
-				game.Run("wait 3");
-				var uiMgr = game.Static("Qarth.UIMgr", "S");
-				var target = Call(M(Panel(game, "GamingPanel"), "transform"), "Find", "m_BtnQuickBuy");
-				Call(uiMgr, "OpenPanel", "UIClipPanel", new object[] { target, 80f, Vec(game, 10, 10, 0) });
+				game.Run("wait 2", "tap GamingPanel/m_BtnQuickBuy", "wait 0.5");
+				var gaming = M(Panel(game, "GamingPanel"), "transform");
+				Assert.InRange(F(M(Panel(game, "GuideSpineHandPanel"), "m_Hand"), "position", "y") - F(Call(gaming, "Find", "m_BtnQuickBuy"), "position", "y"), 61f, 75f);
+				game.Run("tap GamingPanel/m_BtnQuickBuy", "drag GamingPanel/Board/Slot0 GamingPanel/Board/Slot1", "wait 1");
+				Assert.Null(Panel(game, "GuideSpineHandPanel"));
 				var clip = M(Panel(game, "UIClipPanel"), "m_ClipImage");
-				Assert.Same(target, M(clip, "m_Target"));
-				Assert.Equal(80f, F(clip, "m_Radius"));
-
-				Call(uiMgr, "OpenPanel", "GuideSpineHandPanel", new object[] { target, Vec(game, 0, 50, 0) });
-				var hand = M(Panel(game, "GuideSpineHandPanel"), "m_Hand");
-				float y = F(target, "position", "y") + 50;
-				Assert.Equal(y, F(hand, "position", "y"), 2);
-				game.Run("wait 0.5");
-				Assert.InRange(F(hand, "position", "y") - y, 1f, 15f);
+				Assert.Same(Call(gaming, "Find", "StageRoot"), M(clip, "m_Target"));
+				Assert.Equal(130f, F(clip, "m_Radius"));
+				game.Run("drag GamingPanel/Board/Slot1 GamingPanel/StageRoot");
+				Assert.Null(Panel(game, "UIClipPanel"));
 			}
 		}
 

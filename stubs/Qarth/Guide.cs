@@ -67,22 +67,49 @@ namespace Qarth
 	// Built-in: OpenPanelCommand:PanelName,arg1,... opens the panel with (PanelName, arg1, ...); on finish hides it.
 	public class OpenPanelCommand : AbstractGuideCommand
 	{
-		private object[] m_Params;
+		protected object[] m_Params;
 
 		public override void SetParam(object[] pv) { m_Params = pv; }
 
+		protected virtual string PanelName() { return m_Params[0].ToString(); }
+
+		protected virtual object[] PanelArgs() { return m_Params; }
+
 		protected override void OnStart()
 		{
-			UIMgr.S.OpenPanel(m_Params[0].ToString(), m_Params);
+			UIMgr.S.OpenPanel(PanelName(), PanelArgs());
 		}
 
 		protected override void OnFinish(bool forceClean)
 		{
-			AbstractPanel panel = UIMgr.S.FindPanel(m_Params[0].ToString());
+			AbstractPanel panel = UIMgr.S.FindPanel(PanelName());
 			if (panel is AbstractAnimPanel)
 				((AbstractAnimPanel)panel).HideSelfWithAnim();
 			else if (panel != null)
 				panel.CloseSelfPanel();
+		}
+	}
+
+	// Built-in: GuideHandCommand:#path,x|y opens GuideSpineHandPanel with (the node, offset); on finish closes it.
+	public class GuideHandCommand : OpenPanelCommand
+	{
+		protected override string PanelName() { return "GuideSpineHandPanel"; }
+
+		protected override object[] PanelArgs()
+		{
+			return new object[] { ((IUINodeFinder)m_Params[0]).FindNode(false), (Vector3)Helper.String2Vector2(m_Params[1].ToString(), '|') };
+		}
+	}
+
+	// Built-in: UIClipCommand:#path,radius,x|y opens UIClipPanel with (the node, radius, space); on finish closes it.
+	public class UIClipCommand : OpenPanelCommand
+	{
+		protected override string PanelName() { return "UIClipPanel"; }
+
+		protected override object[] PanelArgs()
+		{
+			return new object[] { ((IUINodeFinder)m_Params[0]).FindNode(false), Helper.String2Float(m_Params[1].ToString()),
+				(Vector3)Helper.String2Vector2(m_Params[2].ToString(), '|') };
 		}
 	}
 
@@ -120,6 +147,8 @@ namespace Qarth
 		public GuideMgr()
 		{
 			m_Commands["OpenPanelCommand"] = typeof(OpenPanelCommand);
+			m_Commands["GuideHandCommand"] = typeof(GuideHandCommand);
+			m_Commands["UIClipCommand"] = typeof(UIClipCommand);
 		}
 
 		public void RegisterGuideCommand(Type type) { m_Commands[type.Name] = type; }
