@@ -21,6 +21,7 @@ namespace SydaTia.Game
         [SerializeField] private ParticleSystem m_PsTop;
 
         private Dictionary<int, string> m_RewardMap;
+        private BigInteger m_CoinCount;
         [SerializeField] private List<GameObject> m_LstReward;
         [SerializeField] private List<Text> m_LstRewardText;
 
@@ -45,7 +46,7 @@ namespace SydaTia.Game
             /* 砖石奖励 */
             var gemCount = data.reward_diamond;
             /* 暂定 */
-            var coinCount = (BigInteger)(int)(data.level_up_reward * 1000);
+            var coinCount = m_CoinCount = (BigInteger)(int)(data.level_up_reward * 1000);
             // Keys 0 to 3 match by index the slots in m_LstReward and m_LstRewardText, and zero
             // rewards get no key.
             m_RewardMap.Clear();
@@ -135,11 +136,12 @@ namespace SydaTia.Game
                     EventSystem.S.Send(EventID.OnStageCountAdd);
                     break;
                 case 2:
-                    // Gems and coins are parsed back from the display strings stored in the map.
+                    // Gems are parsed back from the display string stored in the map; coins are paid
+                    // from the amount computed on open, since their text is shortened ("1.50K").
                     PlayerInfoMgr.AddGems(int.Parse(count));
                     break;
                 case 3:
-                    PlayerInfoMgr.AddCoins(new BigInteger(count));
+                    PlayerInfoMgr.AddCoins(m_CoinCount);
                     break;
             }
         }

@@ -66,6 +66,12 @@ namespace SydaTia.Game.Tests
 				Assert.Equal("3000", game.Coins());
 				Assert.DoesNotContain("== PlayerUpLvPanel", game.Run("tap PlayerUpLvPanel/m_BtnClose", "wait 1", "show"));
 			}
+			// Level 3's 1500 coins show shortened and are paid in full.
+			using (var game = new GameSession(null, Save("2000", "0", 2, 78, 3, 1, "0", false, 1, 1, 0, 0, 0)))
+			{
+				Has(game.Run("wait 2", MASK, "drag GamingPanel/Board/Slot0 GamingPanel/Board/Slot1", "wait 5", "show"), "PlayerUpLvPanel/m_TxtLevel: 3", "Rewards/Coin/Text: 1.50K");
+				Assert.Equal("3500", game.Coins());
+			}
 		}
 
 		[Fact]
