@@ -105,19 +105,18 @@ namespace SydaTia.Game
                 }
             }
 
-            // Starts at level 1 and stops before Count. If levels run 1..N, level N is only listed
-            // when it is the next level.
-            for (int i = 1; i < RunwayMap.Count; i++)
+            // Lists levels 1 to Count, except the next level already added above.
+            for (int i = 1; i <= RunwayMap.Count; i++)
             {
                 if (i != GameData.data.RunwayLevel + 1)
                 {
                     // The indexer throws if levels are not contiguous from 1, because the loop
-                    // assumes every key from 1 to Count-1 exists.
+                    // assumes every key from 1 to Count exists.
                     orderList.Add(RunwayMap[i]);
                 }
             }
 
-            for (int i = 1; i < DiscountMap.Count; i++)
+            for (int i = 1; i <= DiscountMap.Count; i++)
             {
                 if (i != GameData.data.DiscountLevel + 1)
                 {

@@ -117,8 +117,12 @@ namespace SydaTia.Game.Tests
 			using (var game = new GameSession(null, Save("2000", "0", 1, 0, 2, 0, "0", false, 0, 0, 0, 0)))
 			{
 				var screen = game.Run("wait 2", MASK, "tap TopPanel/m_BtnPlayerInfo", "wait 1", "tap PlayerInfoPanel/InfoRootPage/Equip0", "wait 1", "show");
-				Has(screen, "ShopPanel/Tabs/Upgrade: on", UP + "0/m_TxtTitle: Runway Lv1", UP + "1/m_TxtTitle: Discount Lv1",
-					UP + "2/m_TxtTitle: Runway Lv2", UP + "2/m_BtnBuy:  [disabled]");
+				Has(screen, "ShopPanel/Tabs/Upgrade: on", UP + "0/m_TxtTitle: Runway Lv1", UP + "1/m_TxtTitle: Discount Lv1", UP + "2/m_BtnBuy:  [disabled]");
+				// Then every other level of both, the last (Lv5) included.
+				for (int i = 2; i < 10; i++)
+				{
+					Has(screen, UP + i + "/m_TxtTitle: " + (i < 6 ? "Runway Lv" + i : "Discount Lv" + (i - 4)));
+				}
 				screen = game.Run("tap " + UP + "0/m_BtnBuy", "tap " + UP + "1/m_BtnBuy", "wait 1", "show");
 				Assert.Equal(1, Int(game, "RunwayLevel"));
 				Assert.Equal(0, Int(game, "DiscountLevel"));
