@@ -19,6 +19,8 @@ public class BirdCtrller : MonoBehaviour
 
     bool m_IsHit;
 
+    Vector3 m_GemOffset;
+
     public bool IsHit { get => m_IsHit; }
 
     public void Init()
@@ -42,6 +44,7 @@ public class BirdCtrller : MonoBehaviour
         animGem.AnimationState.SetAnimation(0, "drop_lp", false);
 
         animGem.gameObject.SetActive(true);
+        m_GemOffset = animGem.transform.localPosition;
         // The gem is detached from the bird so it stays where it fell while the bird keeps moving.
         animGem.transform.SetParent(transform.parent);
 
@@ -56,8 +59,9 @@ public class BirdCtrller : MonoBehaviour
         if (collectedCB != null)
             collectedCB();
 
-        // The gem is put back under the bird so it is ready for reuse.
+        // The gem is put back under the bird at its old offset so it is ready for reuse.
         animGem.transform.SetParent(transform);
+        animGem.transform.localPosition = m_GemOffset;
     }
 }
 }

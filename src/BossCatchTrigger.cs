@@ -28,11 +28,13 @@ namespace SydaTia.Game
             // The flag is cleared on each Start, so isReady only reports a catch after this start.
             m_BossJustCatch = false;
             m_Listener = l;
+            TSingleton<EventSystem>.S.Register(EventID.OnCatch, OnEventListerner);
         }
 
         public void Stop()
         {
             m_Listener = null;
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnCatch, OnEventListerner);
         }
 
         /// <summary>

@@ -28,11 +28,13 @@ namespace SydaTia.Game
             // The flag is cleared on each Start, so isReady only reports a miss after this start.
             m_BossJustMiss = false;
             m_Listener = l;
+            TSingleton<EventSystem>.S.Register(EventID.OnMiss, OnEventListerner);
         }
 
         public void Stop()
         {
             m_Listener = null;
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnMiss, OnEventListerner);
         }
 
         /// <summary>

@@ -18,6 +18,7 @@ namespace SydaTia.Game
 		OnBuyEquip,
 		OnStageCountAdd,
 		OnCatch,
+		OnMiss,
 		OnTaskAdd,
 	}
 }

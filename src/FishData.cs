@@ -52,7 +52,7 @@ namespace SydaTia.Game
 			else
 			{
 				info = new FishInfo();
-				info.BuyNum = 1;
+				info.BuyNum = num;
 				info.MergeNum = 0;
 				info.id = id;
 				// The list and the map both get the entry so they stay in step.

@@ -27,6 +27,7 @@ namespace SydaTia.Game
 			TSingleton<EventSystem>.S.Register((int)EventID.OnSpeedChange, OnSpeedChange);
 		}
 		void OnDestroy() {
+			TSingleton<EventSystem>.S.UnRegister((int)EventID.OnSpeedChange, OnSpeedChange);
 		}
 		// Update is called once per frame
 		public void Tick(float dt)

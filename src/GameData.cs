@@ -116,7 +116,7 @@ namespace SydaTia.Game
 		/// </summary>
 		public void AddCoinCount(BigInteger count)
 		{
-			m_CoinCount += count;
+			m_CoinCount = GetCoins() + count;
 
 			if (m_CoinCount < 0)
 				m_CoinCount = 0;
@@ -127,7 +127,7 @@ namespace SydaTia.Game
 
         public void AddGoldCount(BigInteger count)
         {
-            m_GoldCount += count;
+            m_GoldCount = GetGolds() + count;
 
             if (m_GoldCount < 0)
                 m_GoldCount = 0;
@@ -138,7 +138,7 @@ namespace SydaTia.Game
 
         public void AddGemCount(BigInteger count)
         {
-			m_GemCount += count;
+			m_GemCount = GetGems() + count;
 
 			if (m_GemCount < 0)
 				m_GemCount = 0;

@@ -23,8 +23,8 @@ namespace SydaTia.Game
 		private bool m_IsInit;
 
 		/// <summary>
-		/// Handle from the per-minute save timer; StartTimeRecord overwrites it, so each call adds
-		/// another repeating timer.
+		/// Handle from the per-minute save timer; StartTimeRecord cancels it before posting a new
+		/// one, so only one repeating timer runs.
 		/// </summary>
 		private int m_GameplayTimer = 0;
 		private int m_LastTime;
@@ -103,6 +103,7 @@ namespace SydaTia.Game
 
 		public void StartTimeRecord() {
 			OnGameTimeRecord(0);
+			Timer.S.Cancel(m_GameplayTimer);
 			m_GameplayTimer = Timer.S.Post2Really(OnGameTimeRecord, 60, -1);
 		}
 
@@ -170,7 +171,7 @@ namespace SydaTia.Game
 					}
 				}
 			}
-			// Runs on every unpause as well, restarting the minute record timer.
+			// Runs on every unpause as well, replacing the minute record timer.
 			StartTimeRecord();
 		}
 

@@ -11,8 +11,8 @@ namespace SydaTia.Game
 {
     /// <summary>
     /// One slot on the merge board. Press starts a drag; on release the fish merges, swaps, goes to
-    /// the stage, is deleted, or flies back. m_IsMoving blocks a new drag while any icon animation
-    /// runs.
+    /// the stage, is deleted, or flies back. m_IsMoving blocks a new drag from, or a drop onto, a
+    /// slot while any of its icon animations runs.
     /// </summary>
     public class GamingMergeBtn : MonoBehaviour, IPointerDownHandler
     {
@@ -110,7 +110,7 @@ namespace SydaTia.Game
                 m_IsPointerDownMergeBtn = false;
                 SetIconMode(false);
                 GamingMergeBtn btn = GamingMergeBtnController.S.GetHoverMergeBtn(gesture.position);
-                if (btn != null && btn != this && btn.m_UnlockRoot.activeSelf)
+                if (btn != null && btn != this && btn.m_UnlockRoot.activeSelf && !btn.m_IsMoving)
                 {
                     // A merge needs equal levels, a target not on the stage, and a level below
                     // TDFishTable.count, so the top level cannot merge past the table.
@@ -215,8 +215,9 @@ namespace SydaTia.Game
             }
 
             // The highlight pulses between alpha 0.1 and 1, 0.7 s each way, and loops forever.
-            // Init runs on every SetItemCount, so each call starts another sequence.
-            DOTween.Sequence().Append(m_ImgSame.DOFade(0.1f, 0.7f)).Append(m_ImgSame.DOFade(1, 0.7f)).SetLoops(-1);
+            // Init runs on every SetItemCount, so the sequence of the last call is killed first.
+            m_ImgSame.DOKill();
+            DOTween.Sequence().Append(m_ImgSame.DOFade(0.1f, 0.7f)).Append(m_ImgSame.DOFade(1, 0.7f)).SetLoops(-1).SetTarget(m_ImgSame);
             m_OriginPos = m_ImgIcon.transform.localPosition;
 
             SetIsHighlight(false);
@@ -289,9 +290,9 @@ namespace SydaTia.Game
         /// <param name="initPos"></param>
         public void RetureTOoriginPosFromFishPos(Vector3 initPos)
         {
-            // pos is computed but not used. The icon flies from wherever it currently is.
+            // The icon flies from the UI point over the fish, at its own depth.
             Vector2 pos = GameExtensions.ScenePosition2UIPosition(GameCamMgr.S.gameplayCamera, UIMgr.S.uiRoot.uiCamera, initPos, m_MoveIcon.transform);
-            this.MoveIcon2originPos(m_ImgIcon.transform.position);
+            this.MoveIcon2originPos(new Vector3(pos.x, pos.y, m_MoveIcon.transform.position.z), m_ImgIcon.transform.position);
         }
 
         /// <summary>
@@ -471,6 +472,8 @@ namespace SydaTia.Game
         /// </summary>
         void ShowMergeEffect()
         {
+            // The slot stays busy until MergeEntity's Refesh, so no other fish lands on it meanwhile.
+            m_IsMoving = true;
             m_ImgIcon.gameObject.SetActive(true);
             SetMoveIconActive(true);
             m_ImgIcon.transform.localPosition = m_OriginPos;

@@ -97,6 +97,18 @@ namespace SydaTia.Game
 			return null;
 		}
 
+		public bool HasFreeBtn()
+		{
+			for (int i = 0; i < m_Count; i++)
+			{
+				if (m_Items[i].Info.ShowID == 0)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
 		/// <summary>
 		/// Fills the first empty unlocked slot. When every slot is full, nothing is added and the
 		/// fish is dropped.

@@ -139,9 +139,9 @@ namespace SydaTia.Game
 
         public void OnClickBuy()
         {
-            // The item is granted and the buy recorded only when AddCoins reports success for the
-            // negative price.
-            if (PlayerInfoMgr.AddCoins(-m_QuickBuyPrice))
+            // The item is granted and the buy recorded only when a slot is free and AddCoins
+            // reports success for the negative price.
+            if (TMonoSingleton<GamingMergeBtnController>.S.HasFreeBtn() && PlayerInfoMgr.AddCoins(-m_QuickBuyPrice))
             {
                 TMonoSingleton<GamingMergeBtnController>.S.AddItemToFreeBtn(m_QuickBuyIndex, TMonoSingleton<GuideMgr>.S.IsGuideFinish(1));
                 DataClassHandler<GameData>.data.fishData.AddBuy(m_QuickBuyIndex, 1);

@@ -162,9 +162,9 @@ namespace SydaTia.Game
 			
 			if (m_ShowState == ShopState.Normal)
 			{
-				// AddCoins with a negative amount spends; the fish is given only when it returns
-				// true.
-				if (PlayerInfoMgr.AddCoins(-m_BuyPrice))
+				// AddCoins with a negative amount spends; the fish is given only when a slot is
+				// free and it returns true.
+				if (TMonoSingleton<GamingMergeBtnController>.S.HasFreeBtn() && PlayerInfoMgr.AddCoins(-m_BuyPrice))
 				{
 					AudioMgr.S.PlaySound("BuyClip");
 					// The fish goes to the merge board and the buy count increases, which raises
@@ -176,7 +176,7 @@ namespace SydaTia.Game
 			} 
 			else if (m_ShowState == ShopState.Diamond)
 			{
-				if (PlayerInfoMgr.AddGems(-m_BuyPrice))
+				if (TMonoSingleton<GamingMergeBtnController>.S.HasFreeBtn() && PlayerInfoMgr.AddGems(-m_BuyPrice))
 				{
 					AudioMgr.S.PlaySound("BuyClip");
 					TMonoSingleton<GamingMergeBtnController>.S.AddItemToFreeBtn(m_Index);

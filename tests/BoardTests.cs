@@ -39,12 +39,15 @@ namespace SydaTia.Game.Tests
 		}
 
 		[Fact]
-		public void QuickBuyWithoutEnoughCoinsChangesNothing()
+		public void QuickBuyWithoutEnoughCoinsOrAFreeSlotChangesNothing()
 		{
 			using (var game = new GameSession())
 			{
-				// 100+200+300+400+500 leave 500; the sixth costs 600.
+				// 100+200+300+400 fill the four slots; a fifth buy on the full board spends nothing.
 				game.Run("wait 3", BUY, BUY, BUY, BUY, BUY);
+				Assert.Equal("1000", game.Coins());
+				// 500 after a delete leave 500; the next costs 600.
+				game.Run(Drag(0, "GamingPanel/DelImage"), "wait 1", BUY, "wait 1", Drag(0, "GamingPanel/DelImage"), "wait 1");
 				var screen = game.Run(BUY, "wait 1", "show");
 				Assert.Equal("500", game.Coins());
 				Assert.Contains("GamingPanel/m_BtnQuickBuy/m_TxtQuickPrice: $600", screen);

@@ -90,6 +90,13 @@ namespace SydaTia.Game.Tests
 				Assert.False(File.Exists(file));
 				game.Run("wait 11");
 				Assert.True(long.Parse(LastPlay(File.ReadAllText(file))) > long.Parse(first));
+				// each resume restarts the minute record; the timer of the one before is gone
+				game.Run("resume", "wait 30", "pause", "resume");
+				File.Delete(file);
+				game.Run("wait 40");
+				Assert.False(File.Exists(file));
+				game.Run("wait 25");
+				Assert.True(File.Exists(file));
 			}
 		}
 

@@ -227,5 +227,6 @@ namespace DG.Tweening
 		public static T SetDelay<T>(this T t, float delay) where T : Tween { t.m_Delay = delay; return t; }
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
 		public static T SetLoops<T>(this T t, int loops) where T : Tween { t.m_Loops = loops; return t; }
+		public static T SetTarget<T>(this T t, object target) where T : Tween { t.m_Target = target; return t; }
 	}
 }
