@@ -92,11 +92,10 @@ namespace SydaTia.Game
 		void ShowStar(int index)
 		{
 			DataAnalysisMgr.S.CustomEvent("RateStar", index.ToString());
-			// Setting isOn here re-fires onValueChanged for lower stars, which calls ShowStar
-			// again for each of them.
+			// The lower stars are lit without notify, so ShowStar runs once per tap.
 			for (int i = 0; i <= index; i++)
 			{
-				m_StarToggles[i].isOn = true;
+				m_StarToggles[i].SetIsOnWithoutNotify(true);
 				m_StarToggles[i].GetComponent<Image>().sprite = m_Loader.FindSprite("SideSpritesData", "ui-RightSidebar-11-Star");
 			}
 

@@ -86,9 +86,9 @@ namespace SydaTia.Game
             int cha = (mLevel - level);
 
             int rate = RandomHelper.Range(0, 100);// 获取0-100的随机数
-            // Throws KeyNotFoundException when the table has no row for the gap, for example a
-            // level above the max.
-            if (rate < FreeupMap[cha].rate)// 随机数小于表中的rate时返回true
+            // A gap with no table row, for example a level above the max, returns false.
+            TDFreeLevelUp freeUp;
+            if (FreeupMap.TryGetValue(cha, out freeUp) && rate < freeUp.rate)// 随机数小于表中的rate时返回true
             {
                 return true;
             }

@@ -196,8 +196,9 @@ namespace SydaTia.Game
 					return ret;
 				}
 				// This computes ((lvl+1)^args[1] + args[2]) * args[0], with the power done in
-				// float. For example, lvl 1 with {2,3,1} gives (8+1)*2 = 18.
-				ret = (new BigInteger(Mathf.Pow ((float)(lvl + 1), float.Parse(args[1].ToString())).ToString()) + args[2]) * args[0];
+				// float and written out without exponent. For example, lvl 1 with {2,3,1} gives
+				// (8+1)*2 = 18.
+				ret = (new BigInteger(Mathf.Pow ((float)(lvl + 1), float.Parse(args[1].ToString())).ToString("F0")) + args[2]) * args[0];
 				break;
 			case 4:
 				if (args.Length < 2) {
@@ -207,7 +208,7 @@ namespace SydaTia.Game
 					// Each term equals (i+1)^4 - i^4, so the loop totals (lvl+1)^4. For example,
 					// lvl 1 gives 15+1 = 16.
 					float multiple = 4 * Mathf.Pow (i, 3) + 6 * Mathf.Pow (i, 2) + 4 * i + 1;
-					ret += args[1] * new BigInteger (multiple.ToString());
+					ret += args[1] * new BigInteger (multiple.ToString("F0"));
 				}
 				ret += args[0];
 				break;

@@ -102,6 +102,10 @@ namespace SydaTia.Game
 
         void OnClickWheel()
         {
+            // The button stays locked until WheelComplete, or a failed ad, re-enables it. It is
+            // locked first, since the ad may answer before Show returns.
+            m_BtnWheel.interactable = false;
+
             if(m_LeftSpinNum <= 0)
             {
                 AdDisplayer.Builder().SetOnAdShowResultCallback(OnAdFinishedEvent).SetForceShow(true).SetPlacementID("ShopReward").
@@ -112,10 +116,6 @@ namespace SydaTia.Game
                 m_LeftSpinNum--;
                 StartWheel();
             }
-            
-            // The button stays locked until WheelComplete re-enables it. If an ad is not rewarded,
-            // nothing unlocks it here.
-            m_BtnWheel.interactable = false;
            
             TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("ClickBonus", "Spin");
         }
@@ -143,6 +143,10 @@ namespace SydaTia.Game
             {
                 StartWheel();
             }
+            else
+            {
+                m_BtnWheel.interactable = true;
+            }
 
             UpdateUI();
         }
@@ -157,6 +161,13 @@ namespace SydaTia.Game
 
         void WheelComplete()
         {
+            // Reward type 1 pays coins, any other gems.
+            TDSpin reward = TDSpinTable.GetData(m_LastRewardId);
+            if (reward.reward_type == 1)
+                PlayerInfoMgr.AddCoins(reward.reward_num);
+            else
+                PlayerInfoMgr.AddGems(reward.reward_num);
+
             m_BtnWheel.gameObject.SetActive(true);
             m_BtnWheel.interactable = true;
 

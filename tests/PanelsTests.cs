@@ -158,9 +158,16 @@ namespace SydaTia.Game.Tests
 					Has(s, "SpinPanel/Wheel/m_BtnWheel/Text");
 					Lacks(s, "m_BtnWheel:  [disabled]");
 					Assert.InRange((F(wheel, "m_WheelBg", "transform", "localEulerAngles", "z") % 360 + 360) % 360, 179.9f, 180.1f);
+					// slice 2 is Spin row 3: 2000 coins
+					Assert.Equal((4000 + 2000 * spin).ToString(), game.Coins());
 				}
+				// no ad: no spin, and the button can be pressed again
 				Has(Log(game, "tap SpinPanel/Wheel/m_BtnWheel", "wait 4"), "not shown");
-				Has(game.Show(), "SpinPanel/Wheel/m_BtnWheel:  [disabled]");
+				Lacks(game.Show(), "m_BtnWheel:  [disabled]");
+				var ads = game.Static("Qarth.AdsMgr", "S");
+				ads.GetType().GetMethod("TestSetAdReady").Invoke(ads, new object[] { true });
+				game.Run("tap SpinPanel/Wheel/m_BtnWheel", "wait 4");
+				Assert.Equal("10000", game.Coins());
 			}
 		}
 
@@ -222,8 +229,9 @@ namespace SydaTia.Game.Tests
 
 				Func<int, int, long[], string> calc = (type, lvl, args) => Call(T(game, "SydaTia.Game.FormulaCaculator"), "CalcFormulaVal",
 					type, lvl, Arr(game, "Qarth.BigInteger", args.Select(a => Big(game, a)).ToArray())).ToString();
-				Assert.Equal(new[] { "25", "19", "18", "21", "25", "0" }, new[] { calc(1, 3, new long[] { 10, 5 }), calc(2, 3, new long[] { 10, 2, 1 }),
-					calc(3, 1, new long[] { 2, 3, 1 }), calc(4, 1, new long[] { 5, 1 }), calc(7, 4, new long[] { 10, 2, 3 }), calc(5, 3, new long[] { 1, 1, 1 }) });
+				Assert.Equal(new[] { "25", "19", "18", "21", "25", "0", "1152921504606846976" }, new[] { calc(1, 3, new long[] { 10, 5 }), calc(2, 3, new long[] { 10, 2, 1 }),
+					calc(3, 1, new long[] { 2, 3, 1 }), calc(4, 1, new long[] { 5, 1 }), calc(7, 4, new long[] { 10, 2, 3 }), calc(5, 3, new long[] { 1, 1, 1 }),
+					calc(3, 1, new long[] { 1, 60, 0 }) });
 
 				var color = T(game, "UnityEngine.Color");
 				var colors = Arr(game, "UnityEngine.Color", Activator.CreateInstance(color, 0f, 0f, 0f, 1f), Activator.CreateInstance(color, 1f, 1f, 1f, 1f), Activator.CreateInstance(color, 1f, 0f, 0f, 1f));
@@ -243,6 +251,7 @@ namespace SydaTia.Game.Tests
 				int max = (int)M(game.Static("SydaTia.Game.GameData", "data"), "fishData", "maxLevel");
 				Assert.DoesNotContain(true, Enumerable.Range(0, 50).Select(i => freeUp(max)));
 				Assert.InRange(Enumerable.Range(0, 100).Count(i => freeUp(max - 10)), 30, 70);
+				Assert.False(freeUp(max + 1));
 			}
 		}
 
@@ -289,11 +298,14 @@ namespace SydaTia.Game.Tests
 				Call(bird, "Init");
 				Call(bird, "OnHit");
 				var gem = M(bird, "animGem", "transform");
+				var offset = M(gem, "localPosition").ToString();
 				Assert.Same(parent, M(gem, "parent"));
 				Assert.Equal(1.5f, F(bird, "animBody", "timeScale"));
+				Call(M(bird, "transform"), "set_position", Vec(game, 5, 1, 0));
 				game.Run("wait 1.2");
 				Assert.Equal(1, collected);
 				Assert.Same(M(bird, "transform"), M(gem, "parent"));
+				Assert.Equal(offset, M(gem, "localPosition").ToString());
 
 				// The dot follows its checker whenever one of its two events is sent (the cheat sends both).
 				var dot = Spawn(game, "RedPoint", parent);

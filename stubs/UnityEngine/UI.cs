@@ -97,6 +97,7 @@ namespace UnityEngine.UI
 				m_OnValueChanged.Invoke(value);
 			}
 		}
+		public void SetIsOnWithoutNotify(bool value) { m_IsOn = value; }
 		public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) isOn = !isOn; }
 	}
 
