@@ -184,7 +184,7 @@ namespace SydaTia.Game
 					UpdatePrice();
 				}
 			}
-			else if (m_ShowState == ShopState.AD)
+			else if (m_ShowState == ShopState.AD && TMonoSingleton<GamingMergeBtnController>.S.HasFreeBtn())
 			{
 
 				AdDisplayer.Builder()
