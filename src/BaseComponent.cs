@@ -18,7 +18,7 @@ namespace SydaTia.Game
 
 		public virtual void InitComponent( EntityBase owner )
 		{
-			m_Owner = owner as EntityBase;
+			m_Owner = owner;
 		}
 
         public virtual void Start()

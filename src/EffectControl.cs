@@ -64,17 +64,17 @@ namespace SydaTia.Game
 			prefab = m_ResLoader.LoadSync("WaterBub") as GameObject;
 			TMonoSingleton<GameObjectPoolMgr>.S.AddPool("WaterBub", prefab, 5, 1);
 
-			prefab = m_ResLoader.LoadSync("ScoreCoinAddEff") as GameObject;
-			TMonoSingleton<GameObjectPoolMgr>.S.AddPool("ScoreCoinAddEff", prefab, 20, 15);
+			prefab = m_ResLoader.LoadSync(Define.EFF_SCORE_COINS_ADD) as GameObject;
+			TMonoSingleton<GameObjectPoolMgr>.S.AddPool(Define.EFF_SCORE_COINS_ADD, prefab, 20, 15);
 
-			prefab = m_ResLoader.LoadSync("Eff_PutFish") as GameObject;
-			TMonoSingleton<GameObjectPoolMgr>.S.AddPool("Eff_PutFish", prefab, 15, 3);
+			prefab = m_ResLoader.LoadSync(Define.EFF_PUTFISH) as GameObject;
+			TMonoSingleton<GameObjectPoolMgr>.S.AddPool(Define.EFF_PUTFISH, prefab, 15, 3);
 
-			prefab = m_ResLoader.LoadSync("exp_Trailing") as GameObject;
-			TMonoSingleton<GameObjectPoolMgr>.S.AddPool("exp_Trailing", prefab, 5, 3);
+			prefab = m_ResLoader.LoadSync(Define.EFF_EXP_REWARD_TRAIL) as GameObject;
+			TMonoSingleton<GameObjectPoolMgr>.S.AddPool(Define.EFF_EXP_REWARD_TRAIL, prefab, 5, 3);
 
-			prefab = m_ResLoader.LoadSync("exp_won") as GameObject;
-			TMonoSingleton<GameObjectPoolMgr>.S.AddPool("exp_won", prefab, 5, 3);
+			prefab = m_ResLoader.LoadSync(Define.EFF_EXP_WON) as GameObject;
+			TMonoSingleton<GameObjectPoolMgr>.S.AddPool(Define.EFF_EXP_WON, prefab, 5, 3);
 
 			// The water quality flag starts from the refraction renderer's scene state, so
 			// SwitchQuality toggles relative to what the scene shipped with.
@@ -128,7 +128,7 @@ namespace SydaTia.Game
 			m_WaterRefractRender.enabled = m_WaterEffRendering;
 			m_Water2dRender.enabled = m_WaterEffRendering;
 
-			PlayerPrefs.SetInt("Quailty123123", m_WaterEffRendering ? 1 : 0);
+			PlayerPrefs.SetInt(Define.QUALITY_SAVEKEY, m_WaterEffRendering ? 1 : 0);
 		}
 		public void SetQuality(bool quality)
 		{
@@ -136,7 +136,7 @@ namespace SydaTia.Game
 			m_WaterRefractRender.enabled = m_WaterEffRendering;
 			m_Water2dRender.enabled = m_WaterEffRendering;
 
-			PlayerPrefs.SetInt("Quailty123123", m_WaterEffRendering?1:0);
+			PlayerPrefs.SetInt(Define.QUALITY_SAVEKEY, m_WaterEffRendering?1:0);
 		}
 		public void PlayWaterEffect(Vector3 pos, float duration = 0.5f)
 		{

@@ -46,7 +46,7 @@ namespace SydaTia.Game
 			TSingleton<EventSystem>.S.Register((int)EngineEventID.OnApplicationFocusChange, OnGameFocusChange);
 
 			UIMgr.S.OpenPanel(UIID.GamingPanel);
-			SoundButton.defaultClickSound = "Effect_Click";
+			SoundButton.defaultClickSound = Define.AUDIO_EFFECT_CLICK;
 			AudioMgr.S.PlayBg("BGM_Normal");
 
 			// Offline reward must be checked before the time record restarts, since recording
@@ -59,7 +59,7 @@ namespace SydaTia.Game
 			{
 				UIMgr.S.ClosePanelAsUIID(UIID.LogoPanel);
 			}, 0.5f);
-			DataAnalysisMgr.S.CustomEventDailySingle("StartGaming");
+			DataAnalysisMgr.S.CustomEventDailySingle(Define.START_GAME);
 
 			DataClassHandler<GameData>.data.GetCoins();
 		}

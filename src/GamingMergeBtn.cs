@@ -59,7 +59,7 @@ namespace SydaTia.Game
         {
             if (m_info.ShowID > 0 && !m_BtnBack.gameObject.activeSelf && !m_IsMoving)
             {
-                AudioMgr.S.PlaySound("Effect_Click");
+                AudioMgr.S.PlaySound(Define.AUDIO_EFFECT_CLICK);
                 this.SetMoveIconActive(true);
                 this.SetIconMode(true);
                 m_IsPointerDownMergeBtn = true;
@@ -165,7 +165,7 @@ namespace SydaTia.Game
                     StageIconController.S.RefeshUsedCount();
                     SetMoveIconActive(false);
                     Refesh();
-                    EffectControl.S.PlaySingleEff("Eff_PutFish", StageIconController.S.GetSelfWorldV3Pos(), WorldUIPanel.S.ScoreTextRoot);
+                    EffectControl.S.PlaySingleEff(Define.EFF_PUTFISH, StageIconController.S.GetSelfWorldV3Pos(), WorldUIPanel.S.ScoreTextRoot);
                 }
                 else if (IsGotoDel(gesture.position))
                 {

@@ -94,7 +94,7 @@ namespace SydaTia.Game
         void OnClickDouble()
         {
             AudioMgr.S.PlaySound("ButtonPress");
-            DataAnalysisMgr.S.CustomEvent("ClickBonus", "Double_Offline");
+            DataAnalysisMgr.S.CustomEvent(Define.BONUS_CLICKED, "Double_Offline");
             AdDisplayer.Builder()
                     .SetOnAdShowResultCallback(OnAdFinishedEvent)
                     .SetForceShow(true)
@@ -105,7 +105,7 @@ namespace SydaTia.Game
         void OnClickTripple()
         {
             AudioMgr.S.PlaySound("ButtonPress");
-            DataAnalysisMgr.S.CustomEvent("ClickBonus","Tripple_Offline");
+            DataAnalysisMgr.S.CustomEvent(Define.BONUS_CLICKED,"Tripple_Offline");
             // Spends the gems and pays out only when AddGems reports success; otherwise the shop
             // opens on tab 0 and nothing is granted.
             if (PlayerInfoMgr.AddGems(-5))
@@ -122,7 +122,7 @@ namespace SydaTia.Game
         void OnClickSubscribe()
         {
             AudioMgr.S.PlaySound("ButtonPress");
-            DataAnalysisMgr.S.CustomEvent("ClickBonus", "Subscribe");
+            DataAnalysisMgr.S.CustomEvent(Define.BONUS_CLICKED, "Subscribe");
             UIMgr.S.OpenPanel(UIID.RatePanel);
         }
 

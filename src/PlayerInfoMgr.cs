@@ -66,7 +66,6 @@ namespace SydaTia.Game
 			return true;
 		}
 		public static void AddExp(int exp) {
-			var orignalLevel = m_Data.playerLevel;
 			m_Data.playerExp += exp;
 			// At most one level per call; overflow experience is discarded, so 150 exp against a
 			// 100 requirement ends at level + 1 with 0 exp.

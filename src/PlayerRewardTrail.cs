@@ -120,7 +120,7 @@ namespace SydaTia.Game
                     TopPanel topPanel = UIMgr.S.FindPanel(UIID.TopPanel) as TopPanel;
                     if (topPanel != null)
                     {
-                        EffectControl.S.PlaySingleEff("exp_won", m_trsRectSelf.position, topPanel.transform);
+                        EffectControl.S.PlaySingleEff(Define.EFF_EXP_WON, m_trsRectSelf.position, topPanel.transform);
                     }
 
                         break;

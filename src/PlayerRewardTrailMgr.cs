@@ -30,7 +30,7 @@ namespace SydaTia.Game
             }
 
             /* 经验特效 */
-            ParticleSystem expEff = EffectControl.S.GetPlayEff("exp_Trailing", gamingPanel.transform);
+            ParticleSystem expEff = EffectControl.S.GetPlayEff(Define.EFF_EXP_REWARD_TRAIL, gamingPanel.transform);
             // Putting the effect last among its siblings draws it above the other gaming-panel UI.
             if (expEff.rectTransform() != null)
             {

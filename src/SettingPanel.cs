@@ -105,12 +105,12 @@ namespace SydaTia.Game
 		void UpdateQuality()
 		{
 			// Quality is read from PlayerPrefs with a default of 1, so an unset key shows HIGH.
-			m_BtnQuality.GetComponentInChildren<Text>().text = PlayerPrefs.GetInt("Quailty123123", 1) == 1 ? "QUALITY:HIGH" : "QUALITY:LOW";
+			m_BtnQuality.GetComponentInChildren<Text>().text = PlayerPrefs.GetInt(Define.QUALITY_SAVEKEY, 1) == 1 ? "QUALITY:HIGH" : "QUALITY:LOW";
 		}
 
 		void UpdateName()
 		{
-			m_NameInput.text = PlayerPrefs.GetString("username12435", "UserName");
+			m_NameInput.text = PlayerPrefs.GetString(Define.NAME_SAVEKEY, "UserName");
 		}
 
 		/// <summary>
@@ -118,7 +118,7 @@ namespace SydaTia.Game
 		/// </summary>
 		void OnNameEdit(string value)
 		{
-			PlayerPrefs.SetString("username12435", value);
+			PlayerPrefs.SetString(Define.NAME_SAVEKEY, value);
 			UpdateName();
 		}
 

@@ -73,7 +73,7 @@ namespace SydaTia.Game
             DOTween.To(
                 () => m_SldTime.value,
                 x => m_SldTime.value = x,
-                (float)m_LastTime / (float)MAXSPEEDTIME,
+                (float)m_LastTime / MAXSPEEDTIME,
                 0.3f
             );
         }

@@ -198,7 +198,7 @@ namespace SydaTia.Game
 				// This computes ((lvl+1)^args[1] + args[2]) * args[0], with the power done in
 				// float and written out without exponent. For example, lvl 1 with {2,3,1} gives
 				// (8+1)*2 = 18.
-				ret = (new BigInteger(Mathf.Pow ((float)(lvl + 1), float.Parse(args[1].ToString())).ToString("F0")) + args[2]) * args[0];
+				ret = (new BigInteger(Mathf.Pow (lvl + 1, float.Parse(args[1].ToString())).ToString("F0")) + args[2]) * args[0];
 				break;
 			case 4:
 				if (args.Length < 2) {

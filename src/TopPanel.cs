@@ -76,12 +76,12 @@ namespace SydaTia.Game
 			
 			// Levels below 40 show progress as exp/needed, e.g. 50/200 gives 0.25. At level 40 and
 			// above the bar is always empty.
-			if(DataClassHandler<GameData>.data.playerLevel < 40)
+			if(DataClassHandler<GameData>.data.playerLevel < Define.MAX_PLAYER_LEVEL)
 			{
 				DOTween.To(
 					() => m_SliderLevel.value,
 					x => m_SliderLevel.value = x,
-					(float)DataClassHandler<GameData>.data.playerExp/ (float)DataClassHandler<GameData>.data.GetEXPByLevel(DataClassHandler<GameData>.data.playerLevel),
+					(float)DataClassHandler<GameData>.data.playerExp/ DataClassHandler<GameData>.data.GetEXPByLevel(DataClassHandler<GameData>.data.playerLevel),
 					0.3f
 				);
 			}

@@ -117,7 +117,7 @@ namespace SydaTia.Game
                 StartWheel();
             }
            
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("ClickBonus", "Spin");
+            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(Define.BONUS_CLICKED, "Spin");
         }
 
         void StartWheel()

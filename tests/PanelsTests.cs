@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SydaTia.Game.Tests
 {
-	/// <summary>Jobs 21-27: the side panels and the parts with no screen of their own.</summary>
+	/// <summary>The side panels and the parts with no screen of their own.</summary>
 	public class PanelsTests
 	{
 		private const BindingFlags ALL = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;

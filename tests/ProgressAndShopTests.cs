@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SydaTia.Game.Tests
 {
-	/// <summary>Jobs 12-17: level up, the fish shop, upgrades, exchange, the gem shop and the speed boost.</summary>
+	/// <summary>Level up, the fish shop, upgrades, exchange, the gem shop and the speed boost.</summary>
 	public class ProgressAndShopTests
 	{
 		private const string MASK = "tap GuideWordsPanel/m_BtnMask";
