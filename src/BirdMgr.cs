@@ -42,13 +42,13 @@ namespace SydaTia.Game
 		
         public void CreateBird()
         {
-            // Start is 5 units past pos.x, and the exit mirrors it at the same y. A pos.x of 8
-            // gives a start x of 13 and an exit x of -13.
-            Vector3 pos = GameExtensions.GetScreenEdge();
-            Vector3 pos1 = pos + new Vector3(5,0,0);
-            Vector3 pos2 = new Vector3(-pos.x - 5, pos.y, 0f);
+            // Start is 5 units past screenEdge.x, and the exit mirrors it at the same y. A
+            // screenEdge.x of 8 gives a start x of 13 and an exit x of -13.
+            Vector3 screenEdge = GameExtensions.GetScreenEdge();
+            Vector3 startPos = screenEdge + new Vector3(5,0,0);
+            Vector3 exitPos = new Vector3(-screenEdge.x - 5, screenEdge.y, 0f);
             // Only one bird is tracked, and a new bird replaces the reference.
-            m_Bird = new Bird(m_ResLoader,"GemBird", pos1, pos2);
+            m_Bird = new Bird(m_ResLoader,"GemBird", startPos, exitPos);
         }
 
         public void Destroy()

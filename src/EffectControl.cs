@@ -282,16 +282,16 @@ namespace SydaTia.Game
 				psObj.transform.SetParent(trsParent);
 			}
 			psObj.transform.position = pos;
-			var ps_gift = psObj.GetComponent<ParticleSystem>();
+			var ps = psObj.GetComponent<ParticleSystem>();
 			// The object is recycled after main.duration in scaled time, so particles with
 			// lifetime beyond that duration are cut off.
-			var psGiftDuration = ps_gift.main.duration;
-			ps_gift.Play();
+			var psDuration = ps.main.duration;
+			ps.Play();
 
 			TMonoSingleton<Timer>.S.Post2Scale((value) =>
 			{
 				TMonoSingleton<GameObjectPoolMgr>.S.Recycle(psObj);
-			}, psGiftDuration);
+			}, psDuration);
 		}
 
 		/// <summary>
@@ -305,10 +305,10 @@ namespace SydaTia.Game
 			{
 				psObj.transform.SetParent(trsParent);
 			}
-			var ps_gift = psObj.GetComponent<ParticleSystem>();
-			ps_gift.Play();
+			var ps = psObj.GetComponent<ParticleSystem>();
+			ps.Play();
 
-			return ps_gift;
+			return ps;
 		}
 		#endregion
 

@@ -18,7 +18,7 @@ namespace SydaTia.Game
 
 		[SerializeField] private Text m_TxtCost;
 		[SerializeField] private Text m_TxtExchange;
-		private BigInteger m_Cost;
+		private BigInteger m_ExchangeAmount;
 		private BigInteger m_CacalEndCost;
 		//兑换的数量
 		private long m_ExchangeNum;
@@ -93,16 +93,16 @@ namespace SydaTia.Game
 		void InitBigInterCost()
 		{
 			
-			m_Cost = new BigInteger(m_ExchangeNum);
-			UpdateUI(m_Cost);
+			m_ExchangeAmount = new BigInteger(m_ExchangeNum);
+			UpdateUI(m_ExchangeAmount);
 		}
 
-		void UpdateUI(BigInteger bigInteger)
+		void UpdateUI(BigInteger exchangeAmount)
 		{
-			this.m_TxtExchange.text = BigIntToShortHelper.BigToShortString(bigInteger, BigIntToShortHelper.ShortType.ShortLine,string.Empty);
+			this.m_TxtExchange.text = BigIntToShortHelper.BigToShortString(exchangeAmount, BigIntToShortHelper.ShortType.ShortLine,string.Empty);
 
 			// The coin cost is cached here, and exchange spends exactly this cached value.
-			m_CacalEndCost = bigInteger * EXCHANGERATE;
+			m_CacalEndCost = exchangeAmount * EXCHANGERATE;
 			this.m_TxtCost.text = BigIntToShortHelper.BigToShortString(m_CacalEndCost, BigIntToShortHelper.ShortType.ShortLine,string.Empty);
 
 		}
@@ -110,13 +110,13 @@ namespace SydaTia.Game
 		{
             TMonoSingleton<AudioMgr>.S.PlaySound("ButtonPress", false);
             m_ExchangeNum += 1;
-			m_Cost = new BigInteger(m_ExchangeNum);
+			m_ExchangeAmount = new BigInteger(m_ExchangeNum);
 			// The step is only kept while its total cost fits the current coin balance. Otherwise
 			// the counter is undone and the display stays as it was.
-			if(m_Cost*EXCHANGERATE <=GameData.data.GetCoins())
+			if(m_ExchangeAmount*EXCHANGERATE <=GameData.data.GetCoins())
 			{
 				//画面换数据
-				UpdateUI(m_Cost);
+				UpdateUI(m_ExchangeAmount);
 			}
 			else
 			{

@@ -126,19 +126,19 @@ namespace SydaTia.Game
                     else if (!btn.m_info.isStage)
                     {
                         ResetMoveIconPro();
-                        int tmpIndex = this.m_info.ShowID;
+                        int tmpShowId = this.m_info.ShowID;
 
                         // Swap levels and redraw both slots. Then the target is set back to the
                         // dragged level so the animated icon shows it. The dragged slot keeps the
                         // target's old level, and that level may be 0.
                         this.m_info.ShowID = btn.m_info.ShowID;
-                        btn.m_info.ShowID = tmpIndex;
+                        btn.m_info.ShowID = tmpShowId;
 
                         btn.Refesh();
                         this.Refesh();
 
                         AudioMgr.S.PlaySound("ExchangePlane");
-                        btn.m_info.ShowID = tmpIndex;
+                        btn.m_info.ShowID = tmpShowId;
                         // When the dragged slot took an empty slot's level 0, nothing flies back,
                         // so no animation plays.
                         if (m_info.ShowID != 0)
@@ -247,8 +247,8 @@ namespace SydaTia.Game
             // it stays put.
             if (canvas.renderMode == RenderMode.ScreenSpaceCamera)
             {
-                Vector2 pos1;
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRectTransform, pos, canvas.worldCamera, out pos1);
+                Vector2 localPos;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRectTransform, pos, canvas.worldCamera, out localPos);
                 // 偏移多少
                 if (!m_IsCalculateOffset)
                 {
@@ -256,9 +256,9 @@ namespace SydaTia.Game
                     // instead of snapping its centre under the finger. m_v2IconOffset then lifts
                     // it 10 units.
                     m_IsCalculateOffset = true;
-                    m_v2DragOffset = this.m_MoveIcon.anchoredPosition - pos1;
+                    m_v2DragOffset = this.m_MoveIcon.anchoredPosition - localPos;
                 }
-                m_MoveIcon.anchoredPosition = pos1 + m_v2DragOffset + m_v2IconOffset;
+                m_MoveIcon.anchoredPosition = localPos + m_v2DragOffset + m_v2IconOffset;
             }
         }
 
@@ -453,11 +453,11 @@ namespace SydaTia.Game
         /// The exp reward is read for the level before the increment. AddMerge returning true opens
         /// the first-merge panel for the new level.
         /// </summary>
-        public void MergeEntity(int showId = 1)
+        public void MergeEntity(int levelStep = 1)
         {
             Qarth.EventSystem.S.Send(EventID.OnMerge);
             PlayerRewardTrailMgr.S.PlayExpTrailEff(this.transform.position, TDFishPriceTable.GetData(this.m_info.ShowID).merge_exp);
-            m_info.ShowID += showId;
+            m_info.ShowID += levelStep;
             Refesh();
 
             if (DataClassHandler<GameData>.data.fishData.AddMerge(m_info.ShowID))

@@ -142,10 +142,10 @@ namespace SydaTia.Game
             AddItemToFreeBtn(showLevel);
         }
 
-		public void HighlightSameItem(int index, bool ishigh)
+		public void HighlightSameItem(int showId, bool ishigh)
 		{
 			// The highlight is only switched on or off, never changed in place. A call that keeps
-			// the same state is ignored, even with a different index.
+			// the same state is ignored, even with a different showId.
 			if (ishigh == m_IsHighlighting)
 			{
 				return;
@@ -156,7 +156,7 @@ namespace SydaTia.Game
 			{
 				if (ishigh)
 				{
-                    if (m_Items[i].Info.ShowID == index)
+                    if (m_Items[i].Info.ShowID == showId)
 					{
 						m_Items[i].SetIsHighlight(true);
 					}

@@ -98,8 +98,8 @@ namespace SydaTia.Game
                 var curPos = Vector3.Lerp(m_Pos, targetPos, lerpValue);
                 // 0 at mid-flight and 1 at both ends; 1 - t² puts the largest offset, 0.5 *
                 // OffsetLength = 1 unit, at the middle and none at the ends.
-                var tempValue = Mathf.Abs(Mathf.Abs(0.5f - lerpValue) * 2);
-                curPos += normalDir * 0.5f * OffsetLength * (1 - Mathf.Pow(tempValue, 2));
+                var distFromMid = Mathf.Abs(Mathf.Abs(0.5f - lerpValue) * 2);
+                curPos += normalDir * 0.5f * OffsetLength * (1 - Mathf.Pow(distFromMid, 2));
                 m_trsRectSelf.position = curPos;
                 yield return waitForEndOfFram;
             }

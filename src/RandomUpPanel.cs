@@ -182,12 +182,10 @@ namespace SydaTia.Game
         public Sprite GetTextureByName(string _strIconName)
         {
             var loader = ResLoader.Allocate("ShipItemResLoader");
-            var tmpobj = loader.LoadSync(_strIconName);
-            Texture2D t = tmpobj as Texture2D;
+            Texture2D t = loader.LoadSync(_strIconName) as Texture2D;
             // The sprite spans the whole texture with a centre pivot. A loaded object that is not
             // a Texture2D leaves t null, and t.width then throws.
-            Sprite _sp = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
-            return _sp;
+            return Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
         }
     }
 }

@@ -62,10 +62,10 @@ namespace SydaTia.Game
             EffectControl.S.PlayWaterEffect(transform.position, 0.5f);
 
             // Plays fish_x once, then loops fish_y. Complete fires when fish_x ends.
-            var TrackEntry = _anim.AnimationState.SetAnimation(0, "fish_x", false);
+            var trackEntry = _anim.AnimationState.SetAnimation(0, "fish_x", false);
             _anim.AnimationState.AddAnimation(0, "fish_y", true, 0f);
 
-            TrackEntry.Complete += delegate
+            trackEntry.Complete += delegate
             {
                 m_IsJumping = false;
 

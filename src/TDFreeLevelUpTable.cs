@@ -82,13 +82,13 @@ namespace SydaTia.Game
         /// </summary>
         public static bool CheckFreeUp(int level)
         {
-            int mLevel = GameData.data.fishData.maxLevel;
-            int cha = (mLevel - level);
+            int maxLevel = GameData.data.fishData.maxLevel;
+            int levelGap = (maxLevel - level);
 
-            int rate = RandomHelper.Range(0, 100);// 获取0-100的随机数
+            int roll = RandomHelper.Range(0, 100);// 获取0-100的随机数
             // A gap with no table row, for example a level above the max, returns false.
             TDFreeLevelUp freeUp;
-            if (FreeupMap.TryGetValue(cha, out freeUp) && rate < freeUp.rate)// 随机数小于表中的rate时返回true
+            if (FreeupMap.TryGetValue(levelGap, out freeUp) && roll < freeUp.rate)// 随机数小于表中的rate时返回true
             {
                 return true;
             }

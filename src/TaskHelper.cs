@@ -97,11 +97,11 @@ namespace SydaTia.Game
 		}
 		
 		/// <summary>
-		/// Decimals are truncated, not rounded. For example, 1234567 with index 1000000 gives 1,
+		/// Decimals are truncated, not rounded. For example, 1234567 with unit 1000000 gives 1,
 		/// then 234567 / 10000 = 23, so the result is "1.23" plus seg plus the symbol.
 		/// </summary>
-		static string GetString(BigInteger num, BigInteger index, string sympol, string seg = "\n") {
-			return string.Format ("{0}.{1:D2}{2}{3}", num / index, int.Parse((num % index / (index / (BigInteger)100)).ToString()), seg, sympol);
+		static string GetString(BigInteger num, BigInteger unit, string sympol, string seg = "\n") {
+			return string.Format ("{0}.{1:D2}{2}{3}", num / unit, int.Parse((num % unit / (unit / (BigInteger)100)).ToString()), seg, sympol);
 		}
 	}
 
@@ -121,8 +121,8 @@ namespace SydaTia.Game
 			if (minIndex >= colors.Length - 1) {
 				return colors[colors.Length - 1];
 			}
-			float otherDelta = delta * minIndex;
-			float indexAlpha = (precent - otherDelta) / delta;
+			float segmentStart = delta * minIndex;
+			float indexAlpha = (precent - segmentStart) / delta;
 			var color1 = colors [minIndex];
 			var color2 = colors [minIndex + 1];
 			float alpha1 = 1 - indexAlpha;

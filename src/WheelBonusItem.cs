@@ -125,16 +125,16 @@ namespace SydaTia.Game
             m_BtnWheel.gameObject.SetActive(false);
             
             // The target slice is always index 2.
-            int eulerZ = 2;
+            int targetSlice = 2;
 
             int angle = 360 / m_RewardCount;
 
             // This does 30 full turns and then stops at -2×angle, e.g. 10800-180 = 10620° with 4
             // slices, which lands slice 2 under the needle.
-            m_WheelBg.transform.DORotate(new Vector3(0, 0, 30 * 360 - eulerZ * angle), 3.5f, RotateMode.FastBeyond360).OnComplete(WheelComplete).SetEase(Ease.InOutCubic);
+            m_WheelBg.transform.DORotate(new Vector3(0, 0, 30 * 360 - targetSlice * angle), 3.5f, RotateMode.FastBeyond360).OnComplete(WheelComplete).SetEase(Ease.InOutCubic);
             
             // Converts the 0-based slice to the 1-based spin table id.
-            m_LastRewardId = eulerZ + 1;
+            m_LastRewardId = targetSlice + 1;
         }
 
         void OnAdFinishedEvent(bool isShowSuccess, bool isRewardSuccess, string rewardID)

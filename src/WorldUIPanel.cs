@@ -40,9 +40,9 @@ namespace SydaTia.Game
             return node;
         }
 
-        public void RecycleScoreText(ScoreTextHandler score)
+        public void RecycleScoreText(ScoreTextHandler scoreText)
         {
-            m_ScoreTextPool.Recycle(score.gameObject);
+            m_ScoreTextPool.Recycle(scoreText.gameObject);
         }
     }
 }
