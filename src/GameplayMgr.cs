@@ -81,7 +81,7 @@ namespace SydaTia.Game
 			}
 			// Speed rate 2 while boost time remains, else 1; this matches the int expected by
 			// FishMgr.OnSpeedChange.
-			TSingleton<EventSystem>.S.Send((int)EventID.OnSpeedChange, m_LastTime>0 ? 2 : 1);
+			TSingleton<EventSystem>.S.Send((int)EventID.OnSpeedChange, (int)(m_LastTime>0 ? GameData.SpeedState.DOUBLE : GameData.SpeedState.DEFAULT));
 
 			Timer.S.Post2Scale(OnSpeedTimeCheck, 1, -1);
 		}
@@ -95,7 +95,7 @@ namespace SydaTia.Game
 				if (m_LastTime == 0 && m_LastTimeRecord > 0)
 				{
 					Log.i("SpeedTime over");
-					TSingleton<EventSystem>.S.Send((int)EventID.OnSpeedChange, 1);
+					TSingleton<EventSystem>.S.Send((int)EventID.OnSpeedChange, (int)GameData.SpeedState.DEFAULT);
 				}
 				m_LastTimeRecord = m_LastTime;
 			}

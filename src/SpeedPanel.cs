@@ -126,8 +126,8 @@ namespace SydaTia.Game
             DataClassHandler<GameData>.data.doubleSpeedTimeString = (GameExtensions.GetTimeStampAfterSec(GameExtensions.GetTimeStamp(), m_LastTime + ADDTIME));
             DataClassHandler<GameData>.data.SetDataDirty();
 
-            // The argument 2 is passed with OnSpeedChange as the payload.
-            TSingleton<EventSystem>.S.Send(EventID.OnSpeedChange, 2);
+            // SpeedState.DOUBLE is passed with OnSpeedChange as the payload.
+            TSingleton<EventSystem>.S.Send(EventID.OnSpeedChange, (int)GameData.SpeedState.DOUBLE);
         }
 
         void OnAdFinishedEvent(bool isShowSuccess, bool isRewardSuccess, string rewardID)

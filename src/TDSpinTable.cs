@@ -37,11 +37,11 @@ namespace SydaTia.Game
 			int[] filedIndex = reader.GetFieldIndex(TDSpin.GetFieldHeadIndex());	
 			for (int iRow = 0; iRow < nRowCount; ++iRow)
 			{
-				TDSpin m_Spin = new TDSpin();
-				m_Spin.ReadRow (reader, filedIndex);
-				OnAddRow(m_Spin);
-				m_Spin.Reset();
-				CompleteRowAdd(m_Spin);
+				TDSpin member = new TDSpin();
+				member.ReadRow (reader, filedIndex);
+				OnAddRow(member);
+				member.Reset();
+				CompleteRowAdd(member);
 			}
 			
 			Log.i(string.Format("Parse Success TDSpin"));

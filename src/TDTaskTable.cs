@@ -37,11 +37,11 @@ namespace SydaTia.Game
 			int[] filedIndex = reader.GetFieldIndex(TDTask.GetFieldHeadIndex());	
 			for (int iRow = 0; iRow < nRowCount; ++iRow)
 			{
-				TDTask m_Task = new TDTask();
-				m_Task.ReadRow (reader, filedIndex);
-				OnAddRow(m_Task);
-				m_Task.Reset();
-				CompleteRowAdd(m_Task);
+				TDTask member = new TDTask();
+				member.ReadRow (reader, filedIndex);
+				OnAddRow(member);
+				member.Reset();
+				CompleteRowAdd(member);
 			}
 			
 			Log.i(string.Format("Parse Success TDTask"));
