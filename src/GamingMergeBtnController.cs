@@ -97,16 +97,22 @@ namespace SydaTia.Game
 			return null;
 		}
 
-		public bool HasFreeBtn()
+		// The first empty unlocked slot, or null when every slot is full.
+		GamingMergeBtn GetFreeBtn()
 		{
 			for (int i = 0; i < m_Count; i++)
 			{
 				if (m_Items[i].Info.ShowID == 0)
 				{
-					return true;
+					return m_Items[i];
 				}
 			}
-			return false;
+			return null;
+		}
+
+		public bool HasFreeBtn()
+		{
+			return GetFreeBtn() != null;
 		}
 
 		/// <summary>
@@ -115,20 +121,17 @@ namespace SydaTia.Game
 		/// </summary>
 		public void AddItemToFreeBtn(int showlevel, bool ShowBox = true)
 		{
-			for (int i = 0; i < m_Count; i++)
+			GamingMergeBtn btn = GetFreeBtn();
+			if (btn == null)
 			{
-                if (m_Items[i].Info.ShowID == 0)
-                {
-                    m_Items[i].Info.ShowID = showlevel;
-                    if (ShowBox)
-                    {
-                        m_Items[i].ShowBox();
-                    }
-                    
-                    m_Items[i].Refesh();
-                    return;
-                }
-            }
+				return;
+			}
+			btn.Info.ShowID = showlevel;
+			if (ShowBox)
+			{
+				btn.ShowBox();
+			}
+			btn.Refesh();
 		}
 
         void AutoAddItem(int time)

@@ -159,12 +159,16 @@ namespace SydaTia.Game
 
 		void OnClickBuy()
 		{
-			
+			// No buy of any kind, and no charge, while the board has no free slot.
+			if (!TMonoSingleton<GamingMergeBtnController>.S.HasFreeBtn())
+			{
+				return;
+			}
 			if (m_ShowState == ShopState.Normal)
 			{
-				// AddCoins with a negative amount spends; the fish is given only when a slot is
-				// free and it returns true.
-				if (TMonoSingleton<GamingMergeBtnController>.S.HasFreeBtn() && PlayerInfoMgr.AddCoins(-m_BuyPrice))
+				// AddCoins with a negative amount spends; the fish is given only when it returns
+				// true.
+				if (PlayerInfoMgr.AddCoins(-m_BuyPrice))
 				{
 					AudioMgr.S.PlaySound("BuyClip");
 					// The fish goes to the merge board and the buy count increases, which raises
@@ -176,7 +180,7 @@ namespace SydaTia.Game
 			} 
 			else if (m_ShowState == ShopState.Diamond)
 			{
-				if (TMonoSingleton<GamingMergeBtnController>.S.HasFreeBtn() && PlayerInfoMgr.AddGems(-m_BuyPrice))
+				if (PlayerInfoMgr.AddGems(-m_BuyPrice))
 				{
 					AudioMgr.S.PlaySound("BuyClip");
 					TMonoSingleton<GamingMergeBtnController>.S.AddItemToFreeBtn(m_Index);
@@ -184,7 +188,7 @@ namespace SydaTia.Game
 					UpdatePrice();
 				}
 			}
-			else if (m_ShowState == ShopState.AD && TMonoSingleton<GamingMergeBtnController>.S.HasFreeBtn())
+			else if (m_ShowState == ShopState.AD)
 			{
 
 				AdDisplayer.Builder()
